@@ -1,0 +1,1050 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Timers;
+
+internal unsafe partial class Module1 {
+    internal static unsafe int bqj(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
+        if (_SourceSize == 0) {
+            return 0;
+        }
+        if (_Destination == null) {
+            *_errno() = 22;
+            _invalid_parameter_noinfo();
+            return 22;
+        }
+        if (_Source == null) {
+            *_errno() = 22;
+            _invalid_parameter_noinfo();
+            return 22;
+        }
+        if (_DestinationSize < (uint)(_SourceSize)) {
+            *_errno() = 34;
+            _invalid_parameter_noinfo();
+            return 34;
+        }
+        memmove(_Destination, _Source, _SourceSize);
+        return 0;
+    }
+
+    internal static void bqk(int hr) {
+        if (hr == -2147024882) {
+            AfxThrowMemoryException();
+        }
+        AfxThrowOleException(hr);
+    }
+
+    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* bqm(HINSTANCE__* hInstance, uint id) {
+        HRSRC__* resource = FindResourceW(hInstance, (ushort)((id >> 4) + 1), (ushort)6);
+        if (resource == null) {
+            return null;
+        }
+        return bql(hInstance, resource, id);
+    }
+
+    internal static unsafe ATL.CNilStringData* brx(ATL.CNilStringData* p) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[3] = 2;
+        ((int*)p)[1] = 0;
+        ((int*)p)[2] = 0;
+        ((short*)p)[8] = (short)(0);
+        ((short*)p)[9] = (short)(0);
+        return p;
+    }
+
+    internal static unsafe int bry(char* pszFormat, sbyte* args) {
+        ulong options = *(ulong*)__local_stdio_printf_options() | (ulong)6;
+        int result = __stdio_common_vswprintf(options, null, 0, pszFormat, null, args);
+        if (result >= 0) {
+            return result;
+        }
+        return -1;
+    }
+
+    internal static unsafe void brz(char* pszDest, int nDestLength, char* pszSrc, int nSrcLength) {
+        if (nSrcLength == -1) {
+            int length;
+            if (pszSrc == null) {
+                length = 0;
+            }
+            else {
+                char* end = pszSrc;
+                if (*((short*)pszSrc) != 0) {
+                    do {
+                        end++;
+                    } while (*((short*)end) != 0);
+                }
+                length = (int)(end - pszSrc);
+            }
+            nSrcLength = length + 1;
+        }
+        switch (wmemcpy_s(pszDest, (uint)(nDestLength), pszSrc, (uint)(nSrcLength))) {
+            case 0:
+            case 80: {
+                return;
+            }
+            case 12:
+            {
+                AfxThrowMemoryException();
+                AfxThrowInvalidArgException();
+                AfxThrowInvalidArgException();
+                return;
+            }
+            case 22:
+            case 34:
+            {
+                AfxThrowInvalidArgException();
+                AfxThrowInvalidArgException();
+                return;
+            }
+            default:
+            {
+                AfxThrowInvalidArgException();
+                return;
+            }
+        }
+    }
+
+    internal static unsafe void bsa() {
+        _atexit_m(&bsb);
+    }
+
+    internal static void bsd() {
+    }
+
+    internal static unsafe void bsg(ATL.CAtlStringMgr* p) {
+    }
+
+    internal static unsafe void bsm(std._Ref_count_base* p) {
+    }
+
+    internal static unsafe void bta(boost.detail.shared_count* p) {
+        uint counter = (uint)(((int*)p)[0]);
+        if (counter != 0) {
+            bsy(counter);
+        }
+    }
+
+    internal static unsafe uint btd(Gdiplus.Color* p) {
+        uint argb = (uint)(((int*)p)[0]);
+        return ((uint)((byte)(argb >> 8)) | ((uint)((byte)argb) << 8)) << 8 | (uint)((byte)(argb >> 16));
+    }
+
+    internal static unsafe void bte() {
+        _atexit_m(&btf);
+    }
+
+    internal static unsafe void btg() {
+        _atexit_m(&bth);
+    }
+
+    internal static unsafe void bti() {
+        _atexit_m(&btj);
+    }
+
+    internal static unsafe void btk() {
+        _atexit_m(&btl);
+    }
+
+    internal static unsafe void btm() {
+        _atexit_m(&btn);
+    }
+
+    internal static unsafe void bto() {
+        _atexit_m(&btp);
+    }
+
+    internal static unsafe void btq() {
+        _atexit_m(&btr);
+    }
+
+    internal static unsafe void bts() {
+        _atexit_m(&btt);
+    }
+
+    internal static unsafe void btu() {
+        _atexit_m(&btv);
+    }
+
+    internal static unsafe void btw() {
+        _atexit_m(&btx);
+    }
+
+    internal static unsafe void bty() {
+        _atexit_m(&btz);
+    }
+
+    internal static unsafe void bua() {
+        _atexit_m(&bub);
+    }
+
+    internal static unsafe void buc() {
+        _atexit_m(&bud);
+    }
+
+    internal static unsafe void bue() {
+        _atexit_m(&buf);
+    }
+
+    internal static unsafe void bug() {
+        _atexit_m(&buh);
+    }
+
+    internal static unsafe void bui() {
+        _atexit_m(&buj);
+    }
+
+    internal static void buk() {
+        aeh = System.Math.Acos(-1);
+    }
+
+    internal static void bul() {
+        aef = aeh * 2;
+    }
+
+    internal static void bum() {
+        aed = aeh * 0.5;
+    }
+
+    internal static void bun() {
+        aeb = (float)aeh;
+    }
+
+    internal static void buo() {
+        adz = (float)aef;
+    }
+
+    internal static void bup() {
+        adx = (float)aed;
+    }
+
+    internal static unsafe void bvb(CFontInfo* p) {
+        brw(((int*)((byte*)p + 24))[0] - 16);
+    }
+
+    internal static unsafe void bvj() {
+        _atexit_m(&bvk);
+    }
+
+    internal static unsafe void bvl() {
+        _atexit_m(&bvm);
+    }
+
+    internal static unsafe void bvx() {
+        _atexit_m(&bvy);
+    }
+
+    internal static unsafe void bvz() {
+        _atexit_m(&bwa);
+    }
+
+    internal static unsafe void bww(boost.cd* p) {
+        uint counter = (uint)(((int*)((byte*)p + 4))[0]);
+        if (counter != 0) {
+            bsy(counter);
+        }
+    }
+
+    internal static unsafe void bwz(std.ce* p) {
+        uint counter = (uint)(((int*)((byte*)p + 4))[0]);
+        if (counter != 0) {
+            bsn(counter);
+        }
+    }
+
+    internal static unsafe void bxa(std.cf* p) {
+        uint counter = (uint)(((int*)((byte*)p + 4))[0]);
+        if (counter != 0) {
+            bsn(counter);
+        }
+    }
+
+    internal static unsafe void bxb(msclr.interop.details.cg* p) {
+        drk(((int*)p)[0]);
+    }
+
+    internal static unsafe void bxc(std.ch* p) {
+        bxp(p);
+    }
+
+    internal static unsafe void bxd(boost.ci* p) {
+        delete(((int*)p)[0], 4u);
+    }
+
+    internal static unsafe void bxe(boost.cj* p) {
+        delete(((int*)p)[0], 4u);
+    }
+
+    internal static unsafe void bxf(std.ck* p) {
+        bxq(p);
+    }
+
+    internal static unsafe void bxg(platform.data_types.an* p) {
+    }
+
+    internal static unsafe void bxj(ATL.bu* p) {
+        brw(((int*)p)[0] - 16);
+    }
+
+    internal static unsafe void bxk(ATL.bj* p) {
+        brw(((int*)p)[0] - 16);
+    }
+
+    internal static unsafe char* bxn(ATL.bd* p) {
+        return (char*)(((int*)p)[0]);
+    }
+
+    internal static unsafe void bxo(std.dc* p) {
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool bxr(std.ck* p, uint _Newcapacity) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        ((int*)p)[2] = 0;
+        if (_Newcapacity == 0) {
+            return false;
+        }
+        if (_Newcapacity > 1073741823) {
+            byh();
+        }
+        int* storage = byi((std.df*)p, _Newcapacity);
+        ((int*)p)[0] = (int)(storage);
+        ((int*)p)[1] = (int)(storage);
+        ((int*)p)[2] = (int)(storage + _Newcapacity);
+        return true;
+    }
+
+    internal static unsafe void bxt(std.de._Bxty* p) {
+    }
+
+    internal static unsafe uint bxv(std.ba* p) {
+        return 2147483647;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool bxy(ATL.bu* p, void* pv) {
+        bool result = false;
+        if ((pv != null) && ((nint)pv & -65536) == 0) {
+            uint resourceId = (ushort)(nint)pv;
+            HINSTANCE__* module = bqn(resourceId, 0);
+            if (module != null) {
+                byn(p, module, resourceId);
+            }
+            result = true;
+        }
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool bxz(ATL.bj* p, void* pv) {
+        bool result = false;
+        if ((pv != null) && ((nint)pv & -65536) == 0) {
+            uint resourceId = (ushort)(nint)pv;
+            HINSTANCE__* module = bqn(resourceId, 0);
+            if (module != null) {
+                byo(p, module, resourceId);
+            }
+            result = true;
+        }
+        return result;
+    }
+
+    internal static unsafe void byb(ATL.da* p) {
+        brw(((int*)p)[0] - 16);
+    }
+
+    internal static unsafe char* byd(ATL.bd* p, int nLength) {
+        if (nLength < 0) {
+            bqk(-2147024809);
+        }
+        ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
+        if ((1 - ((int*)data)[3] | ((int*)data)[2] - nLength) < 0) {
+            byl(p, nLength);
+        }
+        return (char*)(((int*)p)[0]);
+    }
+
+    internal static unsafe void byf(ATL.bd* p) {
+        brw(((int*)p)[0] - 16);
+    }
+
+    internal static unsafe int* byi(std.df* p, uint _Count) {
+        uint bytes = _Count << 2;
+        if (1073741823 < _Count) {
+            bytes = uint.MaxValue;
+        }
+        else if (bytes < 4096) {
+            if (bytes == 0) {
+                return null;
+            }
+            return (int*)@new(bytes);
+        }
+        return (int*)(cas(bytes));
+    }
+
+    internal static unsafe void byl(ATL.bd* p, int nLength) {
+        int newLength;
+        int newSize;
+        ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
+        int currentLength = ((int*)data)[1];
+        if (currentLength <= nLength) {
+            newLength = nLength;
+        }
+        else {
+            newLength = currentLength;
+        }
+        nLength = newLength;
+        if (((int*)data)[3] > 1) {
+            bys(p, nLength);
+        }
+        else {
+            int allocLength = ((int*)data)[2];
+            if (allocLength < nLength) {
+                int size = allocLength;
+                if (size > 1073741824) {
+                    size = size + 1048576;
+                }
+                else {
+                    size = (size / 2) + (size);
+                }
+                if (size >= nLength) {
+                    newSize = size;
+                }
+                else {
+                    newSize = nLength;
+                }
+                size = newSize;
+                byr(p, size);
+            }
+        }
+    }
+
+    internal static void byp() {
+        bqk(-2147024882);
+    }
+
+    internal static void byt() {
+        bqk(-2147024882);
+    }
+
+    internal static unsafe sbyte* byu(ATL.da* p, int nLength) {
+        if (nLength < 0) {
+            bqk(-2147024809);
+        }
+        ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
+        if ((1 - ((int*)data)[3] | ((int*)data)[2] - nLength) < 0) {
+            byv(p, nLength);
+        }
+        return (sbyte*)(((int*)p)[0]);
+    }
+
+    internal static unsafe void byv(ATL.da* p, int nLength) {
+        int newLength;
+        int newSize;
+        ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
+        int currentLength = ((int*)data)[1];
+        if (currentLength <= nLength) {
+            newLength = nLength;
+        }
+        else {
+            newLength = currentLength;
+        }
+        nLength = newLength;
+        if (((int*)data)[3] > 1) {
+            byx(p, nLength);
+        }
+        else {
+            int allocLength = ((int*)data)[2];
+            if (allocLength < nLength) {
+                int size = allocLength;
+                if (size > 1073741824) {
+                    size = size + 1048576;
+                }
+                else {
+                    size = (size / 2) + (size);
+                }
+                if (size >= nLength) {
+                    newSize = size;
+                }
+                else {
+                    newSize = nLength;
+                }
+                size = newSize;
+                byw(p, size);
+            }
+        }
+    }
+
+    internal static unsafe std.cf* bze(std.cf* p, CLongProp* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        cap(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.cf* bzg(std.cf* p, CFontInfoProp* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        caq(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.ce* bzh(std.ce* p, CFontInfo* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        car(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.cf* cal(std.cf* p, CBrushProperties* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        cbh(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.cf* cam(std.cf* p, CDashStyleProp* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        cbi(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.cf* can(std.cf* p, CLineCapProp* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        cbj(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe std.cf* cao(std.cf* p, CColorProp* _Px) {
+        ((int*)p)[0] = 0;
+        ((int*)p)[1] = 0;
+        std.at tag = default(std.at);
+        cbk(p, _Px, tag);
+        return p;
+    }
+
+    internal static unsafe void* cas(uint _Bytes) {
+        uint size = _Bytes + 35;
+        if (size <= _Bytes) {
+            size = uint.MaxValue;
+        }
+        uint block = (uint)@new(size);
+        if (block == 0) {
+            _invalid_parameter_noinfo_noreturn();
+            return null;
+        }
+        var aligned = ((void*)((block + 35) & 4294967264u));
+        ((int*)aligned)[-1] = (int)(block);
+        return aligned;
+    }
+
+    internal static unsafe void* cat(CFontInfo* p, uint flags) {
+        brw(((int*)((byte*)p + 24))[0] - 16);
+        if ((flags & 1) != 0) {
+            delete(p, 112u);
+        }
+        return p;
+    }
+
+    internal static unsafe void cav(std.dm* p) {
+        var fontInfo = ((CFontInfo*)(((int*)((byte*)p + 12))[0]));
+        if (fontInfo != null) {
+            brw(((int*)((byte*)fontInfo + 24))[0] - 16);
+            delete(fontInfo, 112u);
+        }
+    }
+
+    internal static unsafe void cbb(std.dm* p) {
+    }
+
+    internal static unsafe void cbd(std.dn* p) {
+    }
+
+    internal static unsafe void cbf(std.dp* p) {
+    }
+
+    internal static unsafe void cbv(std.dq* p) {
+    }
+
+    internal static unsafe void cbx(std.dr* p) {
+    }
+
+    internal static unsafe void cbz(std.ds* p) {
+    }
+
+    internal static unsafe void ccb(std.dt* p) {
+    }
+
+    internal static unsafe void* ccd(boost.detail.du* p) {
+        return null;
+    }
+
+    internal static unsafe void* cce(boost.detail.du* p, type_info* type) {
+        return null;
+    }
+
+    internal static unsafe void* ccf(boost.detail.du* p, type_info* type) {
+        return null;
+    }
+
+    internal static unsafe int cck(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
+        if (_SourceSize == 0) {
+            return 0;
+        }
+        if (_Destination == null) {
+            *_errno() = 22;
+            _invalid_parameter_noinfo();
+            return 22;
+        }
+        if (_Source == null) {
+            *_errno() = 22;
+            _invalid_parameter_noinfo();
+            return 22;
+        }
+        if (_DestinationSize < (uint)(_SourceSize)) {
+            *_errno() = 34;
+            _invalid_parameter_noinfo();
+            return 34;
+        }
+        memmove(_Destination, _Source, _SourceSize);
+        return 0;
+    }
+
+    internal static unsafe void ccn() {
+        _atexit_m(&cco);
+    }
+
+    internal static unsafe void ccp() {
+        _atexit_m(&ccq);
+    }
+
+    internal static unsafe void ccr() {
+        _atexit_m(&ccs);
+    }
+
+    internal static unsafe void cct() {
+        _atexit_m(&ccu);
+    }
+
+    internal static unsafe void ccv() {
+        _atexit_m(&ccw);
+    }
+
+    internal static unsafe void ccx() {
+        _atexit_m(&ccy);
+    }
+
+    internal static unsafe void ccz() {
+        _atexit_m(&cda);
+    }
+
+    internal static unsafe void cdb() {
+        _atexit_m(&cdc);
+    }
+
+    internal static unsafe void cdd() {
+        _atexit_m(&cde);
+    }
+
+    internal static unsafe void cdf() {
+        _atexit_m(&cdg);
+    }
+
+    internal static unsafe void cdh() {
+        _atexit_m(&cdi);
+    }
+
+    internal static unsafe void cdj() {
+        _atexit_m(&cdk);
+    }
+
+    internal static unsafe void cdl() {
+        _atexit_m(&cdm);
+    }
+
+    internal static unsafe void cdn() {
+        _atexit_m(&cdo);
+    }
+
+    internal static unsafe void cdp() {
+        _atexit_m(&cdq);
+    }
+
+    internal static unsafe void cdr() {
+        _atexit_m(&cds);
+    }
+
+    internal static void cdt() {
+        aqg = System.Math.Acos(-1);
+    }
+
+    internal static void cdu() {
+        aqe = aqg * 2;
+    }
+
+    internal static void cdv() {
+        aqc = aqg * 0.5;
+    }
+
+    internal static void cdw() {
+        aqa = (float)(aqg);
+    }
+
+    internal static void cdx() {
+        apy = (float)(aqe);
+    }
+
+    internal static void cdy() {
+        apw = (float)(aqc);
+    }
+
+    internal static unsafe void ceb() {
+        _atexit_m(&cec);
+    }
+
+    internal static unsafe void ced() {
+        _atexit_m(&cee);
+    }
+
+    internal static unsafe void cex() {
+        _atexit_m(&cey);
+    }
+
+    internal static unsafe void cez() {
+        _atexit_m(&cfa);
+    }
+
+    internal static unsafe void cfd(CProperties2Tab* p, ATL.bj* csSelected) {
+        brw(((int*)csSelected)[0] - 16);
+    }
+
+    internal static unsafe void cff(CProperties2TabGroup* p, ATL.bj* csTitle) {
+    }
+
+    internal static unsafe CWnd* cfg(CProperties2TabGroup* p) {
+        return null;
+    }
+
+    internal static unsafe void cfn(CProperties2Tab* p, std.ia* pItem) {
+        ckd(((std.ib*)((byte*)p + 20)), pItem);
+    }
+
+    internal static unsafe void cfq(CProperties2Tab* p, ATL.ic* groups) {
+        var item = ((std.ia*)(((int*)((byte*)p + 20))[0]));
+        var end = ((std.ia*)(((int*)((byte*)p + 20))[1]));
+        if (item != end) {
+            do {
+                cls(groups, item);
+                item = ((std.ia*)((byte*)item + 8));
+            } while (item != end);
+        }
+    }
+
+    internal static unsafe void cfr(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsVisible) {
+        ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsVisible(bIsVisible);
+    }
+
+    internal static unsafe void cfs(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsEnabled, PROPERTYID propChanged, [MarshalAs(UnmanagedType.U1)] bool bUpdateView) {
+        ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsEnabled(bIsEnabled);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool cft(CProperties2Tab* p) {
+        return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsVisible();
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool cfu(CProperties2Tab* p) {
+        return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsEnabled();
+    }
+
+    internal static unsafe CWnd* cfx(CProperties2Tab* p) {
+        return ((CWnd**)((byte*)p + 16))[0];
+    }
+
+    internal static unsafe void cfy(CProperties2Tab* p, CWnd* pView) {
+        ((CWnd**)((byte*)p + 16))[0] = pView;
+    }
+
+    internal static unsafe void cgb(CProperties2ItemButton* p) {
+        cko((ie*)((byte*)p - 8));
+    }
+
+    internal static unsafe void cgd(CProperties2ItemButton* p, int nCheck) {
+        libProperties2.ToggleViewModel toggle = ckn((ie*)((byte*)p - 8));
+        byte isChecked = (byte)((nCheck == 1) ? 1 : 0);
+        toggle.IsChecked = isChecked != 0;
+    }
+
+    internal static unsafe int cge(CProperties2ItemButton* p) {
+        bool isChecked = ckn((ie*)((byte*)p - 8)).IsChecked;
+        int result;
+        if (!(isChecked)) {
+            result = 0;
+        }
+        else {
+            result = 1;
+        }
+        return result;
+    }
+
+    internal static unsafe int cgf(CProperties2ItemButton* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)ckn((ie*)((byte*)p - 8))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe int cgk(CProperties2ImgFillScaleFitOption* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ckk(((iu*)((byte*)p - 8))).ShowScaleFitOptions(show);
+        return 1;
+    }
+
+    internal static unsafe void cgl(CProperties2ImgFillScaleFitOption* p, [MarshalAs(UnmanagedType.U1)] bool bScaleToFit) {
+        var picker = ((iu*)((byte*)p + 8));
+        ckk(picker).ScaleImageToFit = bScaleToFit;
+        byte keepSize = (byte)(((!(bScaleToFit)) ? 1 : 0));
+        ckk(picker).KeepImageSize = keepSize != 0;
+    }
+
+    internal static unsafe void cgp(CProperties2ComboBox* p) {
+        cjy((ig*)((byte*)p + 4)).ResetContent();
+    }
+
+    internal static unsafe int cgq(CProperties2ComboBox* p, char* lpszString) {
+        cjy((ig*)((byte*)p + 4)).AddString(new string(lpszString));
+        return 0;
+    }
+
+    internal static unsafe int cgr(CProperties2ComboBox* p) {
+        int result = -1;
+        var comboBox = ((ig*)((byte*)p + 4));
+        if (cjz(comboBox) != null) {
+            result = cjy(comboBox).GetCurrentSelection();
+        }
+        return result;
+    }
+
+    internal static unsafe int cgs(CProperties2ComboBox* p, int nSelect) {
+        var comboBox = ((ig*)((byte*)p + 4));
+        if (cjz(comboBox) != null) {
+            cjy(comboBox).SetCurrentSelection(nSelect);
+        }
+        return nSelect;
+    }
+
+    internal static unsafe int cgu(CProperties2ComboBox* p) {
+        return cjy((ig*)((byte*)p + 4)).GetCount();
+    }
+
+    internal static unsafe int cgv(CProperties2ComboBox* p, int nStartAfter, char* lpszString) {
+        return cjy((ig*)((byte*)p + 4)).SelectString(new string(lpszString));
+    }
+
+    internal static unsafe int cgw(CProperties2ComboBox* p, int nIndexStart, char* lpszFind) {
+        return cjy((ig*)((byte*)p + 4)).Values.IndexOf(new string(lpszFind));
+    }
+
+    internal static unsafe int cgx(CProperties2ComboBox* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cjy((ig*)((byte*)p + 4))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe int cgy(CProperties2ComboBox* p, int bEnable) {
+        var comboBox = ((ig*)((byte*)p + 4));
+        if (cjz(comboBox) != null) {
+            cjy(comboBox).IsEnabled = ((bEnable == 0) ? 0 : 1) != 0;
+        }
+        return bEnable;
+    }
+
+    internal static unsafe void cha(CProperties2ComboBox* p, char* lpszString) {
+        cjy((ig*)((byte*)p + 4)).SetNewItem(new string(lpszString));
+    }
+
+    internal static unsafe ulong chg(CProperties2TabGroup* p) {
+        return (ulong)((long*)((byte*)p + 8))[0];
+    }
+
+    internal static unsafe ulong chi(CProperties2TabGroup* p) {
+        return (ulong)((long*)((byte*)p + 16))[0];
+    }
+
+    internal static unsafe void chj(CProperties2TabGroup* p, ATL.ij* elements) {
+        var element = ((std.ii*)(((int*)((byte*)p + 24))[0]));
+        var end = ((std.ii*)(((int*)((byte*)p + 24))[1]));
+        if (element != end) {
+            do {
+                clr(elements, element);
+                element = ((std.ii*)((byte*)element + 8));
+            } while (element != end);
+        }
+    }
+
+    internal static unsafe libProperties2.PROPTABGROUP chk(CProperties2TabGroup* p) {
+        return (libProperties2.PROPTABGROUP)(((int*)((byte*)p + 4))[0]);
+    }
+
+    internal static unsafe float cho(CProperties2GraphSpinButton* p) {
+        return cjr(((ik*)((byte*)p + 8))).Number;
+    }
+
+    internal static unsafe void chp(CProperties2GraphSpinButton* p, float fValue) {
+        cjr(((ik*)((byte*)p + 8))).Number = fValue;
+    }
+
+    internal static unsafe int chq(CProperties2GraphSpinButton* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cjr((ik*)((byte*)p + 8))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe int chw(CProperties2CustomEdit* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cjo((il*)((byte*)p + 4))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe void chx(CProperties2CustomEdit* p, char* lpszString) {
+        cjo((il*)((byte*)p + 4)).Text = new string(lpszString);
+    }
+
+    internal static unsafe ulong cid(CProperties2TabGroupElement* p) {
+        return (ulong)((long*)((byte*)p + 16))[0];
+    }
+
+    internal static unsafe ulong cig(CProperties2TabGroupElement* p) {
+        return (ulong)((long*)((byte*)p + 8))[0];
+    }
+
+    internal static unsafe int cik(CProperties2TabTransparencyDragger* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cji((io*)((byte*)p + 4))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe int cio(CProperties2TabThicknessSelector* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cjf((ip*)((byte*)p + 4))).Show(show);
+        return 1;
+    }
+
+    internal static unsafe int cis(CProperties2ParagraphButtons* p, int nCmdShow) {
+        bool isVisible;
+        switch (nCmdShow) {
+            case 1:
+            case 5:
+            {
+                isVisible = true;
+                break;
+            }
+            default: {
+                isVisible = false;
+                break;
+            }
+        }
+        bool show = isVisible;
+        ((libProperties2.ElementViewModelBase)cjd((ir*)((byte*)p + 4))).Show(show);
+        return 1;
+    }
+}

@@ -1,0 +1,8 @@
+public interface ICppInstance
+{
+    global::System.IntPtr __Instance
+    {
+        get;
+        set;
+    }
+}

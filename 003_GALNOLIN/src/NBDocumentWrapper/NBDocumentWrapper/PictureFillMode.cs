@@ -1,0 +1,8 @@
+namespace galnolin.NBDocumentWrapper
+{
+    public enum PictureFillMode
+    {
+        Stretch = 0,
+        Tile = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace galnolin.NBDocumentWrapper
+{
+    public enum PointOtherType
+    {
+        None = 0,
+        Marker = 1,
+        LastInClosedSubpath = 2
+    }
+}

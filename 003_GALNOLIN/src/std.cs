@@ -1,0 +1,9 @@
+namespace std
+{
+   internal struct Facet
+   {
+      public static unsafe void Assign(Facet* target, Facet* source)
+      {
+      }
+   }
+}

@@ -1,0 +1,4 @@
+namespace PPTImporter2
+{
+	public delegate void OnExit();
+}
