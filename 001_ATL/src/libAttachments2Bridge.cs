@@ -6,12 +6,12 @@ using System.Runtime.InteropServices;
 internal struct ATTACHMENT_ID {
     [SpecialName]
     public static unsafe void CopyFrom(ATTACHMENT_ID* target, ATTACHMENT_ID* source) {
-        ATL.CStringData* data = Module1.si(*(int*)source - 16);
+        ATL.CStringData* data = Module1.CloneStringData(*(int*)source - 16);
         *(int*)target = (int)((byte*)data + 16);
     }
 
     [SpecialName]
     public static unsafe void Release(ATTACHMENT_ID* id) {
-        Module1.ol(*(int*)id - 16);
+        Module1.ReleaseStringData(*(int*)id - 16);
     }
 }

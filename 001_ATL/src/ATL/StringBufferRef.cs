@@ -7,13 +7,13 @@ namespace ATL {
     internal struct StringBufferRef {
         [SpecialName]
         public static unsafe void CopyFrom(StringBufferRef* target, StringBufferRef* source) {
-            CStringData* data = Module1.si(*(int*)source - 16);
+            CStringData* data = Module1.CloneStringData(*(int*)source - 16);
             *(int*)target = (int)((byte*)data + 16);
         }
 
         [SpecialName]
         public static unsafe void Release(StringBufferRef* buffer) {
-            Module1.ol(*(int*)buffer - 16);
+            Module1.ReleaseStringData(*(int*)buffer - 16);
         }
     }
 }

@@ -120,7 +120,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void bta(boost.detail.shared_count* p) {
         uint counter = (uint)(((int*)p)[0]);
         if (counter != 0) {
-            bsy(counter);
+            ReleaseSharedCount(counter);
         }
     }
 
@@ -218,7 +218,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void bvb(CFontInfo* p) {
-        brw(((int*)((byte*)p + 24))[0] - 16);
+        ReleaseStringData(((int*)((byte*)p + 24))[0] - 16);
     }
 
     internal static unsafe void bvj() {
@@ -240,21 +240,21 @@ internal unsafe partial class Module1 {
     internal static unsafe void bww(boost.cd* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
-            bsy(counter);
+            ReleaseSharedCount(counter);
         }
     }
 
     internal static unsafe void bwz(std.ce* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
-            bsn(counter);
+            ReleaseSharedCount(counter);
         }
     }
 
     internal static unsafe void bxa(std.cf* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
-            bsn(counter);
+            ReleaseSharedCount(counter);
         }
     }
 
@@ -282,11 +282,11 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void bxj(ATL.bu* p) {
-        brw(((int*)p)[0] - 16);
+        ReleaseStringData(((int*)p)[0] - 16);
     }
 
     internal static unsafe void bxk(ATL.bj* p) {
-        brw(((int*)p)[0] - 16);
+        ReleaseStringData(((int*)p)[0] - 16);
     }
 
     internal static unsafe char* bxn(ATL.bd* p) {
@@ -350,7 +350,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void byb(ATL.da* p) {
-        brw(((int*)p)[0] - 16);
+        ReleaseStringData(((int*)p)[0] - 16);
     }
 
     internal static unsafe char* byd(ATL.bd* p, int nLength) {
@@ -365,7 +365,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void byf(ATL.bd* p) {
-        brw(((int*)p)[0] - 16);
+        ReleaseStringData(((int*)p)[0] - 16);
     }
 
     internal static unsafe int* byi(std.df* p, uint _Count) {
@@ -547,7 +547,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void* cat(CFontInfo* p, uint flags) {
-        brw(((int*)((byte*)p + 24))[0] - 16);
+        ReleaseStringData(((int*)((byte*)p + 24))[0] - 16);
         if ((flags & 1) != 0) {
             delete(p, 112u);
         }
@@ -557,7 +557,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void cav(std.dm* p) {
         var fontInfo = ((CFontInfo*)(((int*)((byte*)p + 12))[0]));
         if (fontInfo != null) {
-            brw(((int*)((byte*)fontInfo + 24))[0] - 16);
+            ReleaseStringData(((int*)((byte*)fontInfo + 24))[0] - 16);
             delete(fontInfo, 112u);
         }
     }
@@ -723,7 +723,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void cfd(CProperties2Tab* p, ATL.bj* csSelected) {
-        brw(((int*)csSelected)[0] - 16);
+        ReleaseStringData(((int*)csSelected)[0] - 16);
     }
 
     internal static unsafe void cff(CProperties2TabGroup* p, ATL.bj* csTitle) {

@@ -1116,7 +1116,7 @@ internal partial class Module1
 					return false;
 				}
 				int size = *(int*)((byte*)array + 4);
-				Gdiplus.PointF* oldData = *(Gdiplus.PointF**)array;
+				Gdiplus.PointF* oldData = (Gdiplus.PointF*)*(uint*)array;
 				uint bytes = (uint)(size * 8);
 				switch (CopyMemoryGuarded(newData, bytes, oldData, bytes))
 				{
@@ -1130,7 +1130,7 @@ internal partial class Module1
 					AfxThrowInvalidArgException();
 					break;
 				}
-				free(*(void**)array);
+				free((void*)*(uint*)array);
 				*(int*)array = (int)newData;
 				*(int*)((byte*)array + 8) = (int)allocation;
 			}

@@ -1,4 +1,4 @@
-namespace NativeBridge
+namespace galnolin
 {
     using NBDocumentWrapper = global::NBDocumentWrapper;
     

@@ -55,6 +55,11 @@ namespace galnolin
                     var __ptr = (NBDocumentWrapper.Color*) ((byte*) NativePtr + 132);
                     return __ptr == null ? null : new Color(__ptr);
                 }
+                
+                set
+                {
+                    Module1.memmove((byte*) NativePtr + 132, value.NativePtr, 20u);
+                }
             }
             
             /// <summary>Gets or sets the line's line width.</summary>

@@ -83,6 +83,11 @@ namespace galnolin
                     var __ptr = (NBDocumentWrapper.Color*) ((byte*) NativePtr + 128);
                     return __ptr == null ? null : new Color(__ptr);
                 }
+                
+                set
+                {
+                    Module1.memmove((byte*) NativePtr + 128, value.NativePtr, 20u);
+                }
             }
             
             /// <summary>Gets or sets border width in the table.</summary>

@@ -52,14 +52,14 @@ namespace galnolin
             {
                 get
                 {
-                    var __ptr = *(NBDocumentWrapper.IAnnotation**) ((byte*) NativePtr + 168);
+                    var __ptr = (NBDocumentWrapper.IAnnotation*) *(uint*) ((byte*) NativePtr + 168);
                     return __ptr == null ? null : new IAnnotation(__ptr);
                 }
                 
                 set
                 {
                     NBDocumentWrapper.IAnnotation* __arg0 = ReferenceEquals(value, null) ? null : ((NBDocumentWrapper.IAnnotation*) value.NativePtr);
-                    (*(NBDocumentWrapper.IAnnotation**) ((byte*) NativePtr + 168)) = __arg0;
+                    (*(uint*) ((byte*) NativePtr + 168)) = (uint) __arg0;
                 }
             }
             

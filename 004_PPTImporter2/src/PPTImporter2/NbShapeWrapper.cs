@@ -1,6 +1,7 @@
 using System.Linq;
 using Aspose.Slides;
 using galnolin.NBDocumentWrapper;
+using IVideo = Aspose.Slides.IVideo;
 using System.Collections.Generic;
 using Aspose.Slides.Util;
 using System.Drawing.Imaging;
@@ -605,11 +606,11 @@ namespace PPTImporter2
                 case TextAnchorType.NotDefined:
                 case TextAnchorType.Top:
                 default:
-                    return TextShapeVerticalAnchor.Top;
+                    return TextShapeVerticalAnchor.AnchorTop;
                 case TextAnchorType.Center:
-                    return TextShapeVerticalAnchor.Middle;
+                    return TextShapeVerticalAnchor.AnchorVCenter;
                 case TextAnchorType.Bottom:
-                    return TextShapeVerticalAnchor.Bottom;
+                    return TextShapeVerticalAnchor.AnchorBottom;
             }
         }
 
@@ -628,11 +629,11 @@ namespace PPTImporter2
                 case TextAlignment.Distributed:
                 case TextAlignment.JustifyLow:
                 default:
-                    return TextShapeHorizontalAnchor.Left;
+                    return TextShapeHorizontalAnchor.AnchorLeft;
                 case TextAlignment.Center:
-                    return TextShapeHorizontalAnchor.Center;
+                    return TextShapeHorizontalAnchor.AnchorHCenter;
                 case TextAlignment.Right:
-                    return TextShapeHorizontalAnchor.Right;
+                    return TextShapeHorizontalAnchor.AnchorRight;
             }
         }
 

@@ -1,15 +1,14 @@
 using System.Linq;
 using System.Windows;
-using SautinSoft;
 using System.Drawing;
 
-using NBDocumentWrapper = galnolin.NBDocumentWrapper;
 
 using Aspose.Slides.Theme;
 using Aspose.Slides;
 
 namespace PPTImporter2
 {
+    using NBDocumentWrapper = galnolin.NBDocumentWrapper;
     class TableColor
     {
 
@@ -266,7 +265,7 @@ namespace PPTImporter2
                                         {
                                             if (cell.Row == j && cell.Column == i)
                                             {
-                                                cell.FillStyle = NBDocumentWrapper.FillStyle.Image;
+                                                cell.FillStyle = NBDocumentWrapper.FillStyle.Picture;
 
                                                 cell.PictureFillMode = NBDocumentWrapper.PictureFillMode.Clip;
 
@@ -531,7 +530,7 @@ namespace PPTImporter2
                 case FillType.NoFill:
                     break;
                 case FillType.Picture:
-                    cell.FillStyle = NBDocumentWrapper.FillStyle.Image;
+                    cell.FillStyle = NBDocumentWrapper.FillStyle.Picture;
 
                     if (fill.PictureFillFormat.PictureFillMode == PictureFillMode.Tile)
                     {

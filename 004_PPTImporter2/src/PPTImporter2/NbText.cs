@@ -90,7 +90,7 @@ namespace PPTImporter2
 
             if (formatting.CenterText)
             {
-                horzAnchor = TextShapeHorizontalAnchor.Center;
+                horzAnchor = TextShapeHorizontalAnchor.AnchorHCenter;
             }
 
             float rotation = NbShape.Frame.Rotation;
@@ -110,7 +110,7 @@ namespace PPTImporter2
             {
                 // only anchors which have a blank bbox can be rotated
                 // could possibly also be a fallback background
-                if (vertAnchor != TextShapeVerticalAnchor.Top || horzAnchor != TextShapeHorizontalAnchor.Left)
+                if (vertAnchor != TextShapeVerticalAnchor.AnchorTop || horzAnchor != TextShapeHorizontalAnchor.AnchorLeft)
                 {
                     NeedsFallbackBackground = true;
                     return true;
@@ -149,7 +149,7 @@ namespace PPTImporter2
             // Technically, the effects of text margin can be removed by the view, but internal scaled notebook content is not removed.
             ScaleText();
 
-            text.Rtf = rtf;
+            text.Rtf = GetText();
 
             return true;
         }

@@ -24,6 +24,8 @@ namespace PPTImporter2
         // Construct the annotation creator from the shape wrapper.
         public NbSmartArt(NbShapeWrapper shape) : base(shape)
         {
+            ArtShape = Shape as ISmartArt;
+            Valid = Create();
         }
         #endregion
 

@@ -3,7 +3,7 @@ using System.Security;
 
 namespace galnolin.NBDocumentWrapper
 {
-    public unsafe class Cell : ICppInstance, IDisposable
+    public unsafe partial class Cell : ICppInstance, IDisposable
     {
         public global::NBDocumentWrapper.Cell* NativePtr { get; set; }
 
@@ -253,6 +253,11 @@ namespace galnolin.NBDocumentWrapper
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
             }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 60, value.NativePtr, 20u);
+            }
         }
 
         /// <summary>
@@ -269,6 +274,11 @@ namespace galnolin.NBDocumentWrapper
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
             }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 104, value.NativePtr, 20u);
+            }
         }
 
         /// <summary>
@@ -284,6 +294,11 @@ namespace galnolin.NBDocumentWrapper
                 if (((global::NBDocumentWrapper.Color*) __ret) == null) __result0 = null;
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
+            }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 124, value.NativePtr, 20u);
             }
         }
 

@@ -6,7 +6,7 @@ namespace galnolin.NBDocumentWrapper
     /// <summary>
     /// <para>图形/页面背景统一的接口</para>
     /// </summary>
-    public unsafe class Element : ICppInstance, IDisposable
+    public unsafe partial class Element : ICppInstance, IDisposable
     {
         public global::NBDocumentWrapper.Element* NativePtr { get; set; }
 
@@ -94,6 +94,11 @@ namespace galnolin.NBDocumentWrapper
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
             }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 24, value.NativePtr, 20u);
+            }
         }
 
         /// <summary>
@@ -143,6 +148,11 @@ namespace galnolin.NBDocumentWrapper
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
             }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 124, value.NativePtr, 20u);
+            }
         }
 
         /// <summary>
@@ -159,6 +169,11 @@ namespace galnolin.NBDocumentWrapper
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
             }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 168, value.NativePtr, 20u);
+            }
         }
 
         /// <summary>
@@ -174,6 +189,11 @@ namespace galnolin.NBDocumentWrapper
                 if (((global::NBDocumentWrapper.Color*) __ret) == null) __result0 = null;
                 else __result0 = new Color((global::NBDocumentWrapper.Color*) __ret);
                 return __result0;
+            }
+
+            set
+            {
+                Module1.memmove((byte*)NativePtr + 188, value.NativePtr, 20u);
             }
         }
 

@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Microsoft.Win32;
 using Color = galnolin.NBDocumentWrapper.Color;
+using PictureFillMode = Aspose.Slides.PictureFillMode;
 
 namespace PPTImporter2
 {

@@ -1,0 +1,87 @@
+using System.IO;
+using NBDocumentWrapper;
+
+/// <summary>The document and page natives: construction, the 4-byte slot vectors they keep, destruction.</summary>
+internal unsafe partial class Module1
+{
+	/// <summary>A document whose temporary files go to <paramref name="folder"/>, created here.</summary>
+	internal static IDocument* ConstructDocument(IDocument* document, string folder)
+	{
+		ZeroBlock(document, 40u);
+		InitStdString((std.NativeKey*)((byte*)document + 12));
+		SetStdString((std.NativeKey*)((byte*)document + 12), folder);
+		Directory.CreateDirectory(folder);
+		return document;
+	}
+
+	/// <summary>Frees the pages with their annotations, the temporary folder with its files, and the block.</summary>
+	internal static void DestroyDocument(IDocument* document)
+	{
+		uint* pages = (uint*)document;
+		for (uint slot = pages[0]; slot < pages[1]; slot += 4)
+		{
+			DestroyPage((IPage*)*(uint*)slot);
+		}
+		free((void*)pages[0]);
+		string folder = GetStdString((std.NativeKey*)((byte*)document + 12));
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+		FreeStdString((std.NativeKey*)((byte*)document + 12));
+		delete(document, 40u);
+	}
+
+	internal static IPage* ConstructPage(IPage* page, int sectionId, string sectionName)
+	{
+		ZeroBlock(page, 220u);
+		foreach (int offset in new[] { 0, 28, 140, 164 })
+		{
+			InitStdString((std.NativeKey*)((byte*)page + offset));
+		}
+		*(int*)((byte*)page + 24) = sectionId;
+		SetStdString((std.NativeKey*)((byte*)page + 28), sectionName);
+		return page;
+	}
+
+	internal static void DestroyPage(IPage* page)
+	{
+		uint* annotations = (uint*)((byte*)page + 204);
+		for (uint slot = annotations[0]; slot < annotations[1]; slot += 4)
+		{
+			DestroyAnnotation((IAnnotation*)*(uint*)slot);
+		}
+		free((void*)annotations[0]);
+		foreach (int offset in new[] { 0, 28, 140, 164 })
+		{
+			FreeStdString((std.NativeKey*)((byte*)page + offset));
+		}
+		delete(page, 220u);
+	}
+
+	/// <summary>std::vector push_back on a vector of 4-byte slots (first, last, end); returns the item.</summary>
+	internal static void* PushBackSlot(uint* vector, void* item)
+	{
+		if (vector[1] == vector[2])
+		{
+			uint size = vector[1] - vector[0];
+			uint* grown = (uint*)@new(size == 0 ? 16u : size * 2);
+			memmove(grown, (void*)vector[0], size);
+			free((void*)vector[0]);
+			vector[0] = (uint)grown;
+			vector[1] = (uint)grown + size;
+			vector[2] = (uint)grown + (size == 0 ? 16u : size * 2);
+		}
+		*(uint*)vector[1] = (uint)item;
+		vector[1] += 4;
+		return item;
+	}
+
+	private static void ZeroBlock(void* block, uint size)
+	{
+		for (uint index = 0; index < size; index++)
+		{
+			((byte*)block)[index] = 0;
+		}
+	}
+}
