@@ -123,6 +123,25 @@ namespace GALNOLIN.Tests
         }
 
         [Fact]
+        public void StartWithoutEnoughToGoOnWritesNothing()
+        {
+            var input = Pptx();
+            var main = typeof(PPTConverter).GetMethod("Main", Private);
+            foreach (var args in new[]
+            {
+                new[] { input },
+                new[] { Path.Combine(dir, "missing.pptx"), Output, "--objects", "--fallback-filename", StatusFile },
+                new[] { input, Output, "--objects" },
+                new[] { input, Output, "--objects", "--fallback-filename" },
+            })
+            {
+                main.Invoke(null, new object[] { args });
+            }
+
+            Assert.Equal(new[] { input }, Directory.GetFiles(dir));
+        }
+
+        [Fact]
         public void PptxAsObjects()
         {
             // and on slide 3 a star, which has no path here, turned by 90 degrees, and a green line with a round start
