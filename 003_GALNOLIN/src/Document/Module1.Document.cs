@@ -7,8 +7,7 @@ internal unsafe partial class Module1
 	/// <summary>A document whose temporary files go to <paramref name="folder"/>, created here.</summary>
 	internal static IDocument* ConstructDocument(IDocument* document, string folder)
 	{
-		ZeroBlock(document, 40u);
-		InitStdString((std.NativeKey*)((byte*)document + 12));
+		ConstructMembers(document, null, 40u, new[] { 12 });
 		SetStdString((std.NativeKey*)((byte*)document + 12), folder);
 		Directory.CreateDirectory(folder);
 		return document;
@@ -34,11 +33,7 @@ internal unsafe partial class Module1
 
 	internal static IPage* ConstructPage(IPage* page, int sectionId, string sectionName)
 	{
-		ZeroBlock(page, 220u);
-		foreach (int offset in new[] { 0, 28, 140, 164 })
-		{
-			InitStdString((std.NativeKey*)((byte*)page + offset));
-		}
+		ConstructMembers(page, null, 220u, new[] { 0, 28, 140, 164 });
 		*(int*)((byte*)page + 24) = sectionId;
 		SetStdString((std.NativeKey*)((byte*)page + 28), sectionName);
 		return page;
@@ -75,13 +70,5 @@ internal unsafe partial class Module1
 		*(uint*)vector[1] = (uint)item;
 		vector[1] += 4;
 		return item;
-	}
-
-	private static void ZeroBlock(void* block, uint size)
-	{
-		for (uint index = 0; index < size; index++)
-		{
-			((byte*)block)[index] = 0;
-		}
 	}
 }
