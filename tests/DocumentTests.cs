@@ -150,13 +150,13 @@ namespace GALNOLIN.Tests
         }
 
         [Fact]
-        public void SaveToAnUnwritablePathReturnsFalse()
+        public void SaveToAnUnwritablePathThrows()
         {
             using (var wrapper = new galnolin.GALNOLIN())
             using (var document = wrapper.CreateDocument())
             {
                 document.AddPage(0, "").CommitAnnotations();
-                Assert.False(document.SaveToFile(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "out.notebook")));
+                Assert.Throws<DirectoryNotFoundException>(() => document.SaveToFile(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "out.notebook")));
             }
         }
     }

@@ -335,11 +335,13 @@ namespace GALNOLIN.Tests
         [Fact]
         public void ExceptionWhileSavingIsReported()
         {
-            // a NUL in the path: the file cannot even be created
-            var status = Convert(Pptx(), "--objects", Output + "\0");
+            // the output's folder does not exist: the file cannot be created
+            var output = Path.Combine(dir, "missing", "dir", "out.notebook");
+            var status = Convert(Pptx(), "--objects", output);
 
             Assert.True((bool) status["exceptionWrite2File"]);
             AssertStatus(status, false, false, 3, false, 0, true);
+            Assert.False(File.Exists(output));
         }
     }
 }

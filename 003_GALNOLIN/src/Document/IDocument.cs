@@ -18,7 +18,7 @@ namespace galnolin.NBDocumentWrapper
             return Path.Combine(Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 12)), prefix + ++*counter + extension);
         }
 
-        /// <summary>Writes the document as a .notebook file; false where the file cannot be written.</summary>
+        /// <summary>Writes the document as a .notebook file; a file that cannot be written throws.</summary>
         public bool SaveToFile(string path)
         {
             return NotebookFile.Save(NativePtr, path);

@@ -33,22 +33,11 @@ namespace galnolin.NBDocumentWrapper
 
         internal static bool Save(Native.IDocument* document, string path)
         {
-            try
+            using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
             {
-                using (var zip = new ZipArchive(File.Create(path), ZipArchiveMode.Create))
-                {
-                    new NotebookFile(zip).Write((uint*) document);
-                }
-                return true;
+                new NotebookFile(zip).Write((uint*) document);
             }
-            catch (IOException)
-            {
-                return false;
-            }
-            catch (UnauthorizedAccessException)
-            {
-                return false;
-            }
+            return true;
         }
 
         private void Write(uint* pages)
