@@ -4,6 +4,9 @@ using NBDocumentWrapper;
 /// <summary>The document and page natives: construction, the 4-byte slot vectors they keep, destruction.</summary>
 internal unsafe partial class Module1
 {
+	// Name, SectionName, the pattern and the image path
+	private static readonly int[] pageStrings = { 0, 28, 140, 164 };
+
 	/// <summary>A document whose temporary files go to <paramref name="folder"/>, created here.</summary>
 	internal static IDocument* ConstructDocument(IDocument* document, string folder)
 	{
@@ -33,7 +36,7 @@ internal unsafe partial class Module1
 
 	internal static IPage* ConstructPage(IPage* page, int sectionId, string sectionName)
 	{
-		ConstructMembers(page, null, 220u, new[] { 0, 28, 140, 164 });
+		ConstructMembers(page, null, 220u, pageStrings);
 		*(int*)((byte*)page + 24) = sectionId;
 		SetStdString((std.NativeKey*)((byte*)page + 28), sectionName);
 		return page;
@@ -47,11 +50,21 @@ internal unsafe partial class Module1
 			DestroyAnnotation((IAnnotation*)*(uint*)slot);
 		}
 		free((void*)annotations[0]);
-		foreach (int offset in new[] { 0, 28, 140, 164 })
-		{
-			FreeStdString((std.NativeKey*)((byte*)page + offset));
-		}
+		FreeStrings((byte*)page, pageStrings);
 		delete(page, 220u);
+	}
+
+	/// <summary>Gives a full vector of 4-byte slots (first, last, end) a larger buffer, grown as std::vector grows.</summary>
+	internal static void GrowSlotVector(uint* vector)
+	{
+		uint bytes = vector[1] - vector[0];
+		uint capacity = CalculateGrowthCapacity((std.PageVector*)vector, (bytes >> 2) + 1);
+		byte* buffer = (byte*)@new(capacity * 4u);
+		memmove(buffer, (void*)vector[0], bytes);
+		free((void*)vector[0]);
+		vector[0] = (uint)buffer;
+		vector[1] = (uint)buffer + bytes;
+		vector[2] = (uint)buffer + capacity * 4u;
 	}
 
 	/// <summary>std::vector push_back on a vector of 4-byte slots (first, last, end); returns the item.</summary>
@@ -59,13 +72,7 @@ internal unsafe partial class Module1
 	{
 		if (vector[1] == vector[2])
 		{
-			uint size = vector[1] - vector[0];
-			uint* grown = (uint*)@new(size == 0 ? 16u : size * 2);
-			memmove(grown, (void*)vector[0], size);
-			free((void*)vector[0]);
-			vector[0] = (uint)grown;
-			vector[1] = (uint)grown + size;
-			vector[2] = (uint)grown + (size == 0 ? 16u : size * 2);
+			GrowSlotVector(vector);
 		}
 		*(uint*)vector[1] = (uint)item;
 		vector[1] += 4;

@@ -144,15 +144,7 @@ internal partial class Module1
 	/// <summary>Grows a full PAGE_ID vector, then appends at its end (the one place its caller inserts).</summary>
 	internal unsafe static PAGE_ID* EmplaceReallocate(std.PageVector* vector, int where, PAGE_ID* pageId)
 	{
-		uint first = *(uint*)vector;
-		uint bytes = *(uint*)((byte*)vector + 4) - first;
-		uint capacity = CalculateGrowthCapacity(vector, (bytes >> 2) + 1);
-		byte* buffer = (byte*)@new(capacity * 4u);
-		memmove(buffer, (void*)first, bytes);
-		free((void*)first);
-		*(int*)vector = (int)buffer;
-		*(int*)((byte*)vector + 4) = (int)(buffer + bytes);
-		*(int*)((byte*)vector + 8) = (int)(buffer + capacity * 4u);
+		GrowSlotVector((uint*)vector);
 		return EmplaceBackPageId(vector, pageId);
 	}
 
