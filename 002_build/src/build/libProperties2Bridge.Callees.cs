@@ -60,8 +60,7 @@ internal unsafe partial class Module1 {
 
     // ~gcroot: frees the handle.
     internal static unsafe void cko(ie* p) {
-        GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Free();
-        *(int*)p = 0;
+        FreeGCHandle((HandleSlot*)p);
     }
 
     // vector::push_back of an 8-byte item; grows by half its capacity.
