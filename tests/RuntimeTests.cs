@@ -129,5 +129,42 @@ namespace GALNOLIN.Tests
 			Assert.Equal(rtf, Module1.GetStdString((std.NativeKey*)((byte*)native + 120)));
 			owned.Dispose();
 		}
+
+		[Fact]
+		public void ValueWrappersFreeOnlyABlockTheyOwnAndOnlyOnce()
+		{
+			var cell = (Native.Cell*)Module1.calloc(1u, 220u);
+			AssertFreedOnceIfOwned(new Cell(cell), new Cell(new Cell(cell)), 220u);
+			var element = (Native.Element*)Module1.calloc(1u, 236u);
+			AssertFreedOnceIfOwned(new Element(element), new Element(new Element(element)), 236u);
+			AssertFreedOnceIfOwned(new Point((Native.Point*)Module1.@new(24u)), new Point(1, 2), 24u);
+			AssertFreedOnceIfOwned(new Color((Native.Color*)Module1.@new(20u)), new Color(1, 2, 3, 4), 20u);
+			AssertFreedOnceIfOwned(new Row((Native.Row*)Module1.@new(4u)), new Row((Native.Row*)Module1.@new(4u), true), 4u);
+			AssertFreedOnceIfOwned(new Column((Native.Column*)Module1.@new(4u)), new Column((Native.Column*)Module1.@new(4u), true), 4u);
+		}
+
+		private static void AssertFreedOnceIfOwned(ICppInstance borrowed, ICppInstance owned, uint size)
+		{
+			long kept = (long)borrowed.__Instance;
+			((System.IDisposable)borrowed).Dispose();
+			((System.IDisposable)owned).Dispose();
+			((System.IDisposable)owned).Dispose();
+			long first = (long)Module1.@new(size), second = (long)Module1.@new(size);
+			Assert.NotEqual(first, second);
+			Assert.DoesNotContain(kept, new[] { first, second });
+		}
+
+		[Fact]
+		public void SharedPointerDeletesItsDocumentParentWithTheLastUse()
+		{
+			int page = NewCString("page", 1);
+			var parent = (CNBDocumentParent*)Module1.calloc(1u, 16u);
+			Module1.AppendPageId((std.PageVector*)((byte*)parent + 4), (PAGE_ID*)&page);
+			Assert.Equal(2, ((int*)page)[-1]);
+			long pointer = 0;
+			Module1.InitVectorFromParent((std.ReferenceCounter*)&pointer, parent);
+			std.ReferenceCounter.ReleaseCount((std.ReferenceCounter*)&pointer);
+			Assert.Equal(1, ((int*)page)[-1]);
+		}
 	}
 }

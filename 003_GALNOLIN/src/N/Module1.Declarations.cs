@@ -160,6 +160,14 @@ internal partial class Module1
 		*(int*)((byte*)pointer + 4) = (int)countBlock;
 	}
 
+	/// <summary>The count block's _Destroy: deletes the CNBDocumentParent that SetPointerDeleter gave it, with its selected pages.</summary>
+	internal unsafe static void DestroySharedObject(uint countBlock)
+	{
+		var parent = (CNBDocumentParent*)(uint)((int*)countBlock)[3];
+		ClearPageSelection((PageSelection*)((byte*)parent + 4));
+		delete(parent, 16u);
+	}
+
 	internal unsafe static uint* AllocateInts(std.IntAllocator* allocator, uint count)
 	{
 		return (uint*)@new(count * 4u);

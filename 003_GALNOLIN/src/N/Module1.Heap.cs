@@ -194,11 +194,12 @@ internal unsafe partial class Module1
 		ReleaseStringData((ATL.CStringData*)(uint)data);
 	}
 
-	/// <summary>Releases a use of a shared count block (vftable, uses at 4, weaks at 8).</summary>
+	/// <summary>Releases a use of a shared count block (vftable, uses at 4, weaks at 8); the last use destroys what it holds.</summary>
 	internal static void ReleaseReference(uint countBlock)
 	{
 		if (Interlocked.Decrement(ref ((int*)countBlock)[1]) == 0)
 		{
+			DestroySharedObject(countBlock);
 			ReleaseWeakReference(countBlock);
 		}
 	}

@@ -400,7 +400,9 @@ namespace galnolin.NBDocumentWrapper
 
         private void __Dispose(bool disposing)
         {
-            Module1.delete(nativePtr, 24);
+            if (__ownsNativeInstance && nativePtr != null)
+                Module1.delete(nativePtr, 24);
+            nativePtr = null;
         }
 
         public double X
@@ -571,7 +573,9 @@ namespace galnolin.NBDocumentWrapper
 
         private void __Dispose(bool disposing)
         {
-            Module1.delete(nativePtr, 20);
+            if (__ownsNativeInstance && nativePtr != null)
+                Module1.delete(nativePtr, 20);
+            nativePtr = null;
         }
 
         public int R

@@ -63,11 +63,12 @@ namespace galnolin.NBDocumentWrapper
             if (disposing)
             {
                 var __ptr = (global::NBDocumentWrapper.Cell*)__Instance;
-                if (__ptr != null)
+                if (__ownsNativeInstance && __ptr != null)
                 {
                     Module1.eou(__ptr);
                     Module1.delete(__ptr, (uint) 220);
                 }
+                NativePtr = null;
             }
         }
 

@@ -45,10 +45,11 @@ namespace galnolin.NBDocumentWrapper
             if (disposing)
             {
                 var __ptr = (global::NBDocumentWrapper.Column*)__Instance;
-                if (__ptr != null)
+                if (__ownsNativeInstance && __ptr != null)
                 {
                     Module1.delete(__ptr, (uint) 4);
                 }
+                NativePtr = null;
             }
         }
 

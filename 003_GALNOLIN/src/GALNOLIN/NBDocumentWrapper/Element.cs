@@ -66,11 +66,12 @@ namespace galnolin.NBDocumentWrapper
             if (disposing)
             {
                 var __ptr = (global::NBDocumentWrapper.Element*)__Instance;
-                if (__ptr != null)
+                if (__ownsNativeInstance && __ptr != null)
                 {
                     Module1.elk(__ptr);
                     Module1.delete(__ptr, (uint) 236);
                 }
+                NativePtr = null;
             }
         }
 
