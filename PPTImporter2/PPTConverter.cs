@@ -181,7 +181,7 @@ namespace PPTImporter2
            
         }
         /// <summary>
-		/// Converts a PowerPoint presentation file to an galnolin file.
+		/// Converts a PowerPoint presentation file to a Notebook file.
 		/// </summary>
 		/// <param name="input">The PowerPoint input file path.</param>
 		/// <param name="nbFile">The nb output file path.</param>
@@ -227,7 +227,7 @@ namespace PPTImporter2
         }
 
         /// <summary>
-        /// Converts a PowerPoint presentation file to an galnolin file using images.
+        /// Converts a PowerPoint presentation file to a Notebook file using images.
         /// </summary>
         /// <param name="document">The Wrapper document</param>
         /// <param name="input">The PowerPoint input file path.</param>
@@ -275,7 +275,7 @@ namespace PPTImporter2
         }
 
 		/// <summary>
-		/// Converts a PowerPoint presentation file to an galnolin file.
+		/// Converts a PowerPoint presentation file to a Notebook file.
 		/// </summary>
 		/// <param name="document">The import wrapper document.</param>
 		/// <param name="pptFilePath">The ppt input file path.</param>
@@ -317,7 +317,7 @@ namespace PPTImporter2
 		}
 
         /// <summary>
-        ///		Converts a PDF presentation file to an galnolin file.
+        ///		Converts a PDF presentation file to a Notebook file.
         /// </summary>
         /// <param name="document"> The import wrapper document.</param>
         /// <param name="pdfFile">The pdf input file path.</param>

@@ -16,7 +16,7 @@ using Xunit;
 namespace GALNOLIN.Tests
 {
     /// <summary>
-    /// The importer's jobs, run behind the licence check: each run asserts that the licence refuses, as it does
+    /// The importer's conversions, run behind the licence check: each run asserts that the licence refuses, as it does
     /// without the licence files, then calls the converter as Main's worker thread does.
     /// </summary>
     public class ImporterTests : IDisposable
