@@ -97,7 +97,7 @@ internal partial class Module1
 				CopyVectorBuffer(p + 152);
 				for (uint* slot = (uint*)*(uint*)(p + 152); slot != (uint*)*(uint*)(p + 156); slot++)
 				{
-					*slot = (uint)eot((Cell*)@new(220u), (Cell*)*slot);
+					*slot = (uint)ConstructCell((Cell*)@new(220u), (Cell*)*slot);
 				}
 			}
 			break;
@@ -109,7 +109,7 @@ internal partial class Module1
 			}
 			break;
 		case 6:
-			elj((Element*)(p + 120), source == null ? null : (Element*)((byte*)source + 120));
+			ConstructElement((Element*)(p + 120), source == null ? null : (Element*)((byte*)source + 120));
 			if (source != null)
 			{
 				CopyVectorBuffer(p + 356);
@@ -129,12 +129,12 @@ internal partial class Module1
 		return (IAnnotation*)ConstructKind(_this, _0, 1);
 	}
 
-	internal unsafe static IImage* emj(IImage* _this)
+	internal unsafe static IImage* ConstructImage(IImage* _this)
 	{
 		return (IImage*)ConstructKind(_this, null, 2);
 	}
 
-	internal unsafe static IImage* emj(IImage* _this, IImage* _0)
+	internal unsafe static IImage* ConstructImage(IImage* _this, IImage* _0)
 	{
 		return (IImage*)ConstructKind(_this, _0, 2);
 	}
@@ -226,7 +226,7 @@ internal partial class Module1
 		case 4:
 			for (uint* slot = (uint*)*(uint*)(p + 152); slot != (uint*)*(uint*)(p + 156); slot++)
 			{
-				eou((Cell*)*slot);
+				DestroyCell((Cell*)*slot);
 				delete((void*)*slot, 220u);
 			}
 			FreeVectorBuffer(p + 152);
@@ -236,24 +236,24 @@ internal partial class Module1
 			FreeVectorBuffer(p + 120);
 			break;
 		case 6:
-			elk((Element*)(p + 120));
+			DestroyElement((Element*)(p + 120));
 			FreeVectorBuffer(p + 356);
 			break;
 		}
 		delete(p, annotationSizes[kind]);
 	}
 
-	internal unsafe static Element* elj(Element* _this)
+	internal unsafe static Element* ConstructElement(Element* _this)
 	{
 		return (Element*)ConstructMembers(_this, null, 236u, elementStrings);
 	}
 
-	internal unsafe static Element* elj(Element* _this, Element* _0)
+	internal unsafe static Element* ConstructElement(Element* _this, Element* _0)
 	{
 		return (Element*)ConstructMembers(_this, _0, 236u, elementStrings);
 	}
 
-	internal unsafe static void elk(Element* _this)
+	internal unsafe static void DestroyElement(Element* _this)
 	{
 		FreeStrings((byte*)_this, elementStrings);
 	}
@@ -262,23 +262,23 @@ internal partial class Module1
 	{
 		if (target != source)
 		{
-			elk(target);
-			elj(target, source);
+			DestroyElement(target);
+			ConstructElement(target, source);
 		}
 		return target;
 	}
 
-	internal unsafe static Cell* eot(Cell* _this)
+	internal unsafe static Cell* ConstructCell(Cell* _this)
 	{
 		return (Cell*)ConstructMembers(_this, null, 220u, cellStrings);
 	}
 
-	internal unsafe static Cell* eot(Cell* _this, Cell* _0)
+	internal unsafe static Cell* ConstructCell(Cell* _this, Cell* _0)
 	{
 		return (Cell*)ConstructMembers(_this, _0, 220u, cellStrings);
 	}
 
-	internal unsafe static void eou(Cell* _this)
+	internal unsafe static void DestroyCell(Cell* _this)
 	{
 		FreeStrings((byte*)_this, cellStrings);
 	}

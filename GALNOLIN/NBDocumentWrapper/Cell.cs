@@ -25,7 +25,7 @@ namespace galnolin.NBDocumentWrapper
             try
             {
                 global::NBDocumentWrapper.Cell* __result0;
-                if (__ret != null) __result0 = Module1.eot(__ret, __native_0);
+                if (__ret != null) __result0 = Module1.ConstructCell(__ret, __native_0);
                 else __result0 = null;
                 NativePtr = __result0;
             }
@@ -65,7 +65,7 @@ namespace galnolin.NBDocumentWrapper
                 var __ptr = (global::NBDocumentWrapper.Cell*)__Instance;
                 if (__ownsNativeInstance && __ptr != null)
                 {
-                    Module1.eou(__ptr);
+                    Module1.DestroyCell(__ptr);
                     Module1.delete(__ptr, (uint) 220);
                 }
                 NativePtr = null;

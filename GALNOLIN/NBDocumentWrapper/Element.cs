@@ -28,7 +28,7 @@ namespace galnolin.NBDocumentWrapper
             try
             {
                 global::NBDocumentWrapper.Element* __result0;
-                if (__ret != null) __result0 = Module1.elj(__ret, __native_0);
+                if (__ret != null) __result0 = Module1.ConstructElement(__ret, __native_0);
                 else __result0 = null;
                 NativePtr = __result0;
             }
@@ -68,7 +68,7 @@ namespace galnolin.NBDocumentWrapper
                 var __ptr = (global::NBDocumentWrapper.Element*)__Instance;
                 if (__ownsNativeInstance && __ptr != null)
                 {
-                    Module1.elk(__ptr);
+                    Module1.DestroyElement(__ptr);
                     Module1.delete(__ptr, (uint) 236);
                 }
                 NativePtr = null;

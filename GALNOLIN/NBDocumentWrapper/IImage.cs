@@ -22,7 +22,7 @@ namespace galnolin.NBDocumentWrapper
                 try
                 {
                     global::NBDocumentWrapper.IImage* __result0;
-                    if (__ret != null) __result0 = Module1.emj(__ret, __native_0);
+                    if (__ret != null) __result0 = Module1.ConstructImage(__ret, __native_0);
                     else __result0 = null;
                     NativePtr = (global::NBDocumentWrapper.IAnnotation*) __result0;
                 }
@@ -48,7 +48,7 @@ namespace galnolin.NBDocumentWrapper
                 try
                 {
                     global::NBDocumentWrapper.IImage* __result0;
-                    if (__ret != null) __result0 = Module1.emj(__ret);
+                    if (__ret != null) __result0 = Module1.ConstructImage(__ret);
                     else __result0 = null;
                     NativePtr = (global::NBDocumentWrapper.IAnnotation*) __result0;
                 }

@@ -60,7 +60,7 @@ namespace galnolin
 
             public IImage AddImage()
             {
-                return new IImage((NBDocumentWrapper.IImage*) Add(Module1.emj((NBDocumentWrapper.IImage*) Module1.@new(160u))));
+                return new IImage((NBDocumentWrapper.IImage*) Add(Module1.ConstructImage((NBDocumentWrapper.IImage*) Module1.@new(160u))));
             }
 
             public IText AddText()

@@ -101,12 +101,12 @@ namespace galnolin
                     {
                         var cell = (uint) value[i].NativePtr;
                         if (!held.Remove(cell))
-                            cell = (uint) Module1.eot((NBDocumentWrapper.Cell*) Module1.@new(220u), value[i].NativePtr);
+                            cell = (uint) Module1.ConstructCell((NBDocumentWrapper.Cell*) Module1.@new(220u), value[i].NativePtr);
                         buffer[i] = cell;
                     }
                     foreach (var cell in held)
                     {
-                        Module1.eou((NBDocumentWrapper.Cell*) cell);
+                        Module1.DestroyCell((NBDocumentWrapper.Cell*) cell);
                         Module1.delete((void*) cell, 220u);
                     }
                     Module1.free((void*) vector[0]);
@@ -124,7 +124,7 @@ namespace galnolin
                 var __ret = (NBDocumentWrapper.Cell*) Module1.@new(220u);
                 try
                 {
-                    NativePtr = Module1.eot(__ret);
+                    NativePtr = Module1.ConstructCell(__ret);
                 }
                 catch
                 {
