@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// The members the importer sets that the first-commit wrappers lack: std::string fields, the cell and point vectors.
+// The members the importer sets: the std::string fields, a new Cell, the table's cells and the line's points.
 namespace galnolin
 {
     namespace NBDocumentWrapper
