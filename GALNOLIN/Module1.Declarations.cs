@@ -231,12 +231,12 @@ internal partial class Module1
 
 	internal static void ThrowModuleLoadExceptionWithInner(string message, Exception innerException)
 	{
-		throw new i.ModuleLoadException(message, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(message, innerException);
 	}
 
 	// No native state of these remains in this module.
-	internal unsafe static void InitializeCore(i.LanguageSupport* support) { }
-	internal unsafe static void OnModuleUnloadFailed(i.LanguageSupport* support, Exception innerException) { }
+	internal unsafe static void InitializeCore(CrtImplementationDetails.LanguageSupport* support) { }
+	internal unsafe static void OnModuleUnloadFailed(CrtImplementationDetails.LanguageSupport* support, Exception innerException) { }
 	internal unsafe static void WriteFloat(std.Facet2* os, float value) { }
 	internal unsafe static void DestroyPointFilter(IPointFilter* filter) { }
 	internal unsafe static void DestroyBoostBuffer(boost.BoostBufferBase* buffer) { }

@@ -9,14 +9,14 @@ using System.Threading;
 internal partial class Module1
 {
     [SecurityCritical]
-    internal static unsafe i.LanguageSupport* CreateGCHandle(i.LanguageSupport* support)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* CreateGCHandle(CrtImplementationDetails.LanguageSupport* support)
     {
         AllocGCHandle((HandleSlot*) support);
         return support;
     }
 
     [SecurityCritical]
-    internal static unsafe void ReleaseGCHandle(i.LanguageSupport* support)
+    internal static unsafe void ReleaseGCHandle(CrtImplementationDetails.LanguageSupport* support)
     {
         FreeGCHandle((HandleSlot*) support);
     }
@@ -24,7 +24,7 @@ internal partial class Module1
     [SecurityCritical]
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void RunWithErrorHandling(i.LanguageSupport* support)
+    internal static unsafe void RunWithErrorHandling(CrtImplementationDetails.LanguageSupport* support)
     {
         bool initialized = false;
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -124,7 +124,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetThisModuleHandle()
     {
-        return typeof(i.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [DebuggerStepThrough]

@@ -88,7 +88,7 @@ namespace std
         }
     }
 }
-namespace i
+namespace CrtImplementationDetails
 {
     [global::System.SerializableAttribute()]
     internal class ModuleLoadException : global::System.Exception

@@ -74,7 +74,7 @@ namespace NBDocumentWrapper.m.__l2
 	}
 }
 
-namespace i
+namespace CrtImplementationDetails
 {
 	/// <summary>The module's gcroot&lt;String^&gt; slot used while it loads.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
