@@ -1,5 +1,4 @@
 using NBDocumentWrapper;
-using NBDocumentWrapper.m.__l2;
 
 /// <summary>std::stable_sort of a vector of IAnnotation* (4-byte slots) by ZOrder, as MSVC's STL does it.</summary>
 internal partial class Module1

@@ -3,33 +3,28 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-	internal unsafe static void InplaceMergeRanges(NBDocumentWrapper.IAnnotation** _First, NBDocumentWrapper.IAnnotation** _Mid, NBDocumentWrapper.IAnnotation** _Last, int _Count1, int _Count2, NBDocumentWrapper.IAnnotation** _Temp_ptr, int _Capacity, NBDocumentWrapper.m.__l2.AnnotationPredicate _Pred)
+	internal unsafe static void InplaceMergeRanges(NBDocumentWrapper.IAnnotation** _First, NBDocumentWrapper.IAnnotation** _Mid, NBDocumentWrapper.IAnnotation** _Last, int _Count1, int _Count2, NBDocumentWrapper.IAnnotation** _Temp_ptr, int _Capacity, NBDocumentWrapper.AnnotationPredicate _Pred)
 	{
-		int leftCount;
-		NBDocumentWrapper.IAnnotation** leftCut;
-		NBDocumentWrapper.IAnnotation** middle;
 		if (_Count1 <= _Count2)
 		{
 			int half = _Count1 >> 1;
-			NBDocumentWrapper.IAnnotation** firstCut = (NBDocumentWrapper.IAnnotation**)((long)half * 4L + (long)_First);
+			NBDocumentWrapper.IAnnotation** firstCut = (NBDocumentWrapper.IAnnotation**)((byte*)_First + half * 4);
 			NBDocumentWrapper.IAnnotation** secondCut = LowerBoundAnnotation(_Mid, _Last, firstCut, _Pred);
 			int rightCount = (int)((long)secondCut - (long)_Mid >> 2);
-			NBDocumentWrapper.m.__l2.AnnotationPredicate pred = _Pred;
 			int count = _Count1 - half;
 			NBDocumentWrapper.IAnnotation** newMiddle = RotateWithBuffer(firstCut, _Mid, secondCut, count, rightCount, _Temp_ptr, _Capacity);
-			BufferedInplaceMerge(_First, firstCut, newMiddle, half, rightCount, _Temp_ptr, _Capacity, pred);
-			BufferedInplaceMerge(newMiddle, secondCut, _Last, count, _Count2 - rightCount, _Temp_ptr, _Capacity, pred);
+			BufferedInplaceMerge(_First, firstCut, newMiddle, half, rightCount, _Temp_ptr, _Capacity, _Pred);
+			BufferedInplaceMerge(newMiddle, secondCut, _Last, count, _Count2 - rightCount, _Temp_ptr, _Capacity, _Pred);
 		}
 		else
 		{
-			int half2 = _Count2 >> 1;
-			NBDocumentWrapper.IAnnotation** rightCut = (NBDocumentWrapper.IAnnotation**)((long)half2 * 4L + (long)_Mid);
-			leftCut = UpperBoundAnnotation(_First, _Mid, rightCut, _Pred);
-			leftCount = (int)((long)leftCut - (long)_First >> 2);
-			NBDocumentWrapper.m.__l2.AnnotationPredicate pred2 = _Pred;
-			middle = RotateWithBuffer(leftCut, _Mid, rightCut, _Count1 - leftCount, half2, _Temp_ptr, _Capacity);
-			BufferedInplaceMerge(_First, leftCut, middle, leftCount, half2, _Temp_ptr, _Capacity, pred2);
-			BufferedInplaceMerge(middle, rightCut, _Last, _Count1 - leftCount, _Count2 - half2, _Temp_ptr, _Capacity, pred2);
+			int half = _Count2 >> 1;
+			NBDocumentWrapper.IAnnotation** rightCut = (NBDocumentWrapper.IAnnotation**)((byte*)_Mid + half * 4);
+			NBDocumentWrapper.IAnnotation** leftCut = UpperBoundAnnotation(_First, _Mid, rightCut, _Pred);
+			int leftCount = (int)((long)leftCut - (long)_First >> 2);
+			NBDocumentWrapper.IAnnotation** middle = RotateWithBuffer(leftCut, _Mid, rightCut, _Count1 - leftCount, half, _Temp_ptr, _Capacity);
+			BufferedInplaceMerge(_First, leftCut, middle, leftCount, half, _Temp_ptr, _Capacity, _Pred);
+			BufferedInplaceMerge(middle, rightCut, _Last, _Count1 - leftCount, _Count2 - half, _Temp_ptr, _Capacity, _Pred);
 		}
 	}
 

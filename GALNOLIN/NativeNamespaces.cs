@@ -61,7 +61,7 @@ namespace CWBDocWrapper
 	}
 }
 
-namespace NBDocumentWrapper.m.__l2
+namespace NBDocumentWrapper
 {
 	/// <summary>The lambda that orders annotations by ZOrder (offset 4).</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
