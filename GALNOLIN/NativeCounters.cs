@@ -7,10 +7,10 @@ namespace std
         [global::System.Runtime.CompilerServices.SpecialNameAttribute]
         public static void ReleaseCount(ReferenceCounter* instance)
         {
-            uint __prm0 = ((uint) (*(int*) ((byte*) instance + 4)));
-            if (__prm0 != 0)
+            uint countBlock = *(uint*) ((byte*) instance + 4);
+            if (countBlock != 0)
             {
-                Module1.ReleaseReference(__prm0);
+                Module1.ReleaseReference(countBlock);
             }
         }
     }
@@ -50,10 +50,10 @@ namespace std
         [global::System.Runtime.CompilerServices.SpecialNameAttribute]
         public static void ReleaseSharedCount(SharedCounter* instance)
         {
-            uint __prm0 = ((uint) (*(int*) ((byte*) instance + 4)));
-            if (__prm0 != 0)
+            uint countBlock = *(uint*) ((byte*) instance + 4);
+            if (countBlock != 0)
             {
-                Module1.ReleaseReference(__prm0);
+                Module1.ReleaseReference(countBlock);
             }
         }
     }
@@ -67,10 +67,10 @@ namespace boost
         [global::System.Runtime.CompilerServices.SpecialNameAttribute]
         public static void ReleaseWeakCount(WeakCounter* instance)
         {
-            uint __prm0 = ((uint) (*(int*) ((byte*) instance + 4)));
-            if (__prm0 != 0)
+            uint countBlock = *(uint*) ((byte*) instance + 4);
+            if (countBlock != 0)
             {
-                Module1.ReleaseWeakReference(__prm0);
+                Module1.ReleaseWeakReference(countBlock);
             }
         }
     }

@@ -7,10 +7,10 @@ namespace boost
    {
       public static unsafe void Release(ReferenceCounter* counter)
       {
-         uint target = (uint) (*(int*) ((byte*) counter + 4));
-         if (target != 0u)
+         uint countBlock = *(uint*) ((byte*) counter + 4);
+         if (countBlock != 0u)
          {
-            Module1.ReleaseIntrusivePointer(target);
+            Module1.ReleaseIntrusivePointer(countBlock);
          }
       }
    }
