@@ -124,9 +124,9 @@ internal partial class Module1
 		return (IAnnotation*)ConstructKind(_this, null, 1);
 	}
 
-	internal unsafe static IAnnotation* ConstructAnnotation(IAnnotation* _this, IAnnotation* _0)
+	internal unsafe static IAnnotation* ConstructAnnotation(IAnnotation* _this, IAnnotation* source)
 	{
-		return (IAnnotation*)ConstructKind(_this, _0, 1);
+		return (IAnnotation*)ConstructKind(_this, source, 1);
 	}
 
 	internal unsafe static IImage* ConstructImage(IImage* _this)
@@ -134,9 +134,9 @@ internal partial class Module1
 		return (IImage*)ConstructKind(_this, null, 2);
 	}
 
-	internal unsafe static IImage* ConstructImage(IImage* _this, IImage* _0)
+	internal unsafe static IImage* ConstructImage(IImage* _this, IImage* source)
 	{
-		return (IImage*)ConstructKind(_this, _0, 2);
+		return (IImage*)ConstructKind(_this, source, 2);
 	}
 
 	internal unsafe static IText* ConstructText(IText* _this)
@@ -144,9 +144,9 @@ internal partial class Module1
 		return (IText*)ConstructKind(_this, null, 3);
 	}
 
-	internal unsafe static IText* ConstructText(IText* _this, IText* _0)
+	internal unsafe static IText* ConstructText(IText* _this, IText* source)
 	{
-		return (IText*)ConstructKind(_this, _0, 3);
+		return (IText*)ConstructKind(_this, source, 3);
 	}
 
 	internal unsafe static ITable* ConstructTable(ITable* _this)
@@ -154,9 +154,9 @@ internal partial class Module1
 		return (ITable*)ConstructKind(_this, null, 4);
 	}
 
-	internal unsafe static ITable* ConstructTable(ITable* _this, ITable* _0)
+	internal unsafe static ITable* ConstructTable(ITable* _this, ITable* source)
 	{
-		return (ITable*)ConstructKind(_this, _0, 4);
+		return (ITable*)ConstructKind(_this, source, 4);
 	}
 
 	internal unsafe static ILine* ConstructLine(ILine* _this)
@@ -164,9 +164,9 @@ internal partial class Module1
 		return (ILine*)ConstructKind(_this, null, 5);
 	}
 
-	internal unsafe static ILine* ConstructLine(ILine* _this, ILine* _0)
+	internal unsafe static ILine* ConstructLine(ILine* _this, ILine* source)
 	{
-		return (ILine*)ConstructKind(_this, _0, 5);
+		return (ILine*)ConstructKind(_this, source, 5);
 	}
 
 	internal unsafe static IPolygon* ConstructPolygon(IPolygon* _this)
@@ -174,9 +174,9 @@ internal partial class Module1
 		return (IPolygon*)ConstructKind(_this, null, 6);
 	}
 
-	internal unsafe static IPolygon* ConstructPolygon(IPolygon* _this, IPolygon* _0)
+	internal unsafe static IPolygon* ConstructPolygon(IPolygon* _this, IPolygon* source)
 	{
-		return (IPolygon*)ConstructKind(_this, _0, 6);
+		return (IPolygon*)ConstructKind(_this, source, 6);
 	}
 
 	internal unsafe static IInk* ConstructInk(IInk* _this)
@@ -184,9 +184,9 @@ internal partial class Module1
 		return (IInk*)ConstructKind(_this, null, 7);
 	}
 
-	internal unsafe static IInk* ConstructInk(IInk* _this, IInk* _0)
+	internal unsafe static IInk* ConstructInk(IInk* _this, IInk* source)
 	{
-		return (IInk*)ConstructKind(_this, _0, 7);
+		return (IInk*)ConstructKind(_this, source, 7);
 	}
 
 	internal unsafe static IVideo* ConstructVideo(IVideo* _this)
@@ -194,9 +194,9 @@ internal partial class Module1
 		return (IVideo*)ConstructKind(_this, null, 8);
 	}
 
-	internal unsafe static IVideo* ConstructVideo(IVideo* _this, IVideo* _0)
+	internal unsafe static IVideo* ConstructVideo(IVideo* _this, IVideo* source)
 	{
-		return (IVideo*)ConstructKind(_this, _0, 8);
+		return (IVideo*)ConstructKind(_this, source, 8);
 	}
 
 	internal unsafe static IGroup* ConstructGroup(IGroup* _this)
@@ -204,14 +204,14 @@ internal partial class Module1
 		return (IGroup*)ConstructKind(_this, null, 9);
 	}
 
-	internal unsafe static IGroup* ConstructGroup(IGroup* _this, IGroup* _0)
+	internal unsafe static IGroup* ConstructGroup(IGroup* _this, IGroup* source)
 	{
-		return (IGroup*)ConstructKind(_this, _0, 9);
+		return (IGroup*)ConstructKind(_this, source, 9);
 	}
 
-	internal unsafe static Link* ConstructLink(Link* _this, Link* _0)
+	internal unsafe static Link* ConstructLink(Link* _this, Link* source)
 	{
-		return (Link*)ConstructMembers(_this, _0, 32u, new[] { 4 });
+		return (Link*)ConstructMembers(_this, source, 32u, new[] { 4 });
 	}
 
 	/// <summary>Frees the members of an annotation of any kind, then its block.</summary>
@@ -248,9 +248,9 @@ internal partial class Module1
 		return (Element*)ConstructMembers(_this, null, 236u, elementStrings);
 	}
 
-	internal unsafe static Element* ConstructElement(Element* _this, Element* _0)
+	internal unsafe static Element* ConstructElement(Element* _this, Element* source)
 	{
-		return (Element*)ConstructMembers(_this, _0, 236u, elementStrings);
+		return (Element*)ConstructMembers(_this, source, 236u, elementStrings);
 	}
 
 	internal unsafe static void DestroyElement(Element* _this)
@@ -273,9 +273,9 @@ internal partial class Module1
 		return (Cell*)ConstructMembers(_this, null, 220u, cellStrings);
 	}
 
-	internal unsafe static Cell* ConstructCell(Cell* _this, Cell* _0)
+	internal unsafe static Cell* ConstructCell(Cell* _this, Cell* source)
 	{
-		return (Cell*)ConstructMembers(_this, _0, 220u, cellStrings);
+		return (Cell*)ConstructMembers(_this, source, 220u, cellStrings);
 	}
 
 	internal unsafe static void DestroyCell(Cell* _this)
