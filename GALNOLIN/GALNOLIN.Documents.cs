@@ -23,7 +23,7 @@ namespace galnolin
         }
 
         /// <summary>Releases what this object holds: its folder, with whatever its documents left there.</summary>
-        private void TerminateJSEngine()
+        private void ReleaseFolder()
         {
             if (_m == null)
                 return;

@@ -10,7 +10,7 @@ namespace galnolin
         {
             if (disposing)
             {
-                TerminateJSEngine();
+                ReleaseFolder();
                 return;
             }
         }
