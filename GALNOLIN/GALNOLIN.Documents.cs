@@ -11,13 +11,13 @@ namespace galnolin
             if (_m == null)
             {
                 // the pimpl's slot holds a std::string: the folder of this object's documents
-                var root = (std.NativeKey*) Module1.@new(24u);
+                var root = (std.basic_string*) Module1.@new(24u);
                 Module1.InitStdString(root);
                 Module1.SetStdString(root, Path.Combine(Path.GetTempPath(), "galnolin-" + Guid.NewGuid().ToString("N")));
                 _m = (GALNOLIN_pimpl*) Module1.@new(4u);
                 *(uint*) _m = (uint) root;
             }
-            var folder = Path.Combine(Module1.GetStdString((std.NativeKey*) *(uint*) _m), Guid.NewGuid().ToString("N"));
+            var folder = Path.Combine(Module1.GetStdString((std.basic_string*) *(uint*) _m), Guid.NewGuid().ToString("N"));
             var native = (global::NBDocumentWrapper.IDocument*) Module1.@new(40u);
             return new NBDocumentWrapper.IDocument(Module1.ConstructDocument(native, folder), true);
         }
@@ -27,7 +27,7 @@ namespace galnolin
         {
             if (_m == null)
                 return;
-            var root = (std.NativeKey*) *(uint*) _m;
+            var root = (std.basic_string*) *(uint*) _m;
             var folder = Module1.GetStdString(root);
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);

@@ -11,7 +11,7 @@ internal unsafe partial class Module1
 	internal static IDocument* ConstructDocument(IDocument* document, string folder)
 	{
 		ConstructMembers(document, null, 40u, new[] { 12 });
-		SetStdString((std.NativeKey*)((byte*)document + 12), folder);
+		SetStdString((std.basic_string*)((byte*)document + 12), folder);
 		Directory.CreateDirectory(folder);
 		return document;
 	}
@@ -25,12 +25,12 @@ internal unsafe partial class Module1
 			DestroyPage((IPage*)*(uint*)slot);
 		}
 		free((void*)pages[0]);
-		string folder = GetStdString((std.NativeKey*)((byte*)document + 12));
+		string folder = GetStdString((std.basic_string*)((byte*)document + 12));
 		if (Directory.Exists(folder))
 		{
 			Directory.Delete(folder, true);
 		}
-		FreeStdString((std.NativeKey*)((byte*)document + 12));
+		FreeStdString((std.basic_string*)((byte*)document + 12));
 		delete(document, 40u);
 	}
 
@@ -38,7 +38,7 @@ internal unsafe partial class Module1
 	{
 		ConstructMembers(page, null, 220u, pageStrings);
 		*(int*)((byte*)page + 24) = sectionId;
-		SetStdString((std.NativeKey*)((byte*)page + 28), sectionName);
+		SetStdString((std.basic_string*)((byte*)page + 28), sectionName);
 		return page;
 	}
 

@@ -229,7 +229,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Reads an MSVC std::string (buffer or pointer at 0, size at 16, capacity at 20) as UTF-8.</summary>
-	internal static string GetStdString(std.NativeKey* text)
+	internal static string GetStdString(std.basic_string* text)
 	{
 		byte* s = (byte*)text;
 		int size = *(int*)(s + 16);
@@ -238,7 +238,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Lays out an empty std::string.</summary>
-	internal static void InitStdString(std.NativeKey* text)
+	internal static void InitStdString(std.basic_string* text)
 	{
 		int* s = (int*)text;
 		s[0] = s[1] = s[2] = s[3] = s[4] = 0;
@@ -246,7 +246,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Frees the heap buffer of a std::string and leaves it empty.</summary>
-	internal static void FreeStdString(std.NativeKey* text)
+	internal static void FreeStdString(std.basic_string* text)
 	{
 		byte* s = (byte*)text;
 		if (*(uint*)(s + 20) >= 16u)
@@ -256,7 +256,7 @@ internal unsafe partial class Module1
 		InitStdString(text);
 	}
 
-	internal static void SetStdString(std.NativeKey* text, string value)
+	internal static void SetStdString(std.basic_string* text, string value)
 	{
 		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(value ?? "");
 		FreeStdString(text);
@@ -274,7 +274,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>std::string assignment.</summary>
-	internal static std.NativeKey* AssignStringIfDifferent(std.NativeKey* target, std.NativeKey* source)
+	internal static std.basic_string* AssignStringIfDifferent(std.basic_string* target, std.basic_string* source)
 	{
 		if (target != source)
 		{
@@ -288,7 +288,7 @@ namespace std
 {
 	/// <summary>An MSVC std::string.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct NativeKey
+	internal struct basic_string
 	{
 	}
 

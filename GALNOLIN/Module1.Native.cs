@@ -38,10 +38,10 @@ internal partial class Module1
 		}
 		foreach (int offset in strings)
 		{
-			InitStdString((std.NativeKey*)(p + offset));
+			InitStdString((std.basic_string*)(p + offset));
 			if (source != null)
 			{
-				SetStdString((std.NativeKey*)(p + offset), GetStdString((std.NativeKey*)((byte*)source + offset)));
+				SetStdString((std.basic_string*)(p + offset), GetStdString((std.basic_string*)((byte*)source + offset)));
 			}
 		}
 		return p;
@@ -51,7 +51,7 @@ internal partial class Module1
 	{
 		foreach (int offset in strings)
 		{
-			FreeStdString((std.NativeKey*)(p + offset));
+			FreeStdString((std.basic_string*)(p + offset));
 		}
 	}
 

@@ -56,8 +56,8 @@ namespace GALNOLIN.Tests
 		public void StdStringAssignmentCopiesShortTextInPlaceAndLongTextToItsOwnBuffer()
 		{
 			byte* strings = (byte*)Module1.@new(48u);
-			var source = (std.NativeKey*)strings;
-			var target = (std.NativeKey*)(strings + 24);
+			var source = (std.basic_string*)strings;
+			var target = (std.basic_string*)(strings + 24);
 			Module1.InitStdString(source);
 			Module1.InitStdString(target);
 
@@ -116,17 +116,17 @@ namespace GALNOLIN.Tests
 		{
 			string rtf = new string('r', 1000);
 			var owned = new IText();
-			Module1.SetStdString((std.NativeKey*)((byte*)owned.NativePtr + 120), rtf);
+			Module1.SetStdString((std.basic_string*)((byte*)owned.NativePtr + 120), rtf);
 			var copy = new IText(owned);
 			uint buffer = *(uint*)((byte*)copy.NativePtr + 120);
 			Assert.NotEqual(*(uint*)((byte*)owned.NativePtr + 120), buffer);
 			copy.Dispose();
 			Assert.Equal((ulong)buffer, (ulong)Module1.@new(1001u));
-			Assert.Equal(rtf, Module1.GetStdString((std.NativeKey*)((byte*)owned.NativePtr + 120)));
+			Assert.Equal(rtf, Module1.GetStdString((std.basic_string*)((byte*)owned.NativePtr + 120)));
 
 			var native = owned.NativePtr;
 			new IText((Native.IText*)native).Dispose();
-			Assert.Equal(rtf, Module1.GetStdString((std.NativeKey*)((byte*)native + 120)));
+			Assert.Equal(rtf, Module1.GetStdString((std.basic_string*)((byte*)native + 120)));
 			owned.Dispose();
 		}
 

@@ -34,7 +34,7 @@ namespace galnolin.NBDocumentWrapper
 		{
 			if (__ownsNativeInstance && nativePtr != null)
 			{
-				Module1.FreeStdString((std.NativeKey*)((byte*)nativePtr + 4));
+				Module1.FreeStdString((std.basic_string*)((byte*)nativePtr + 4));
 				Module1.delete(nativePtr, 32u);
 			}
 			nativePtr = null;
@@ -47,7 +47,7 @@ namespace galnolin.NBDocumentWrapper
 		{
 			if (__ownsNativeInstance && NativePtr != null)
 			{
-				Module1.FreeStdString((std.NativeKey*)NativePtr);
+				Module1.FreeStdString((std.basic_string*)NativePtr);
 				Module1.delete(NativePtr, 24u);
 			}
 			NativePtr = null;

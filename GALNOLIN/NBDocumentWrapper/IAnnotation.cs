@@ -215,7 +215,7 @@ namespace galnolin.NBDocumentWrapper
                 var __source = (byte*) value.NativePtr;
                 var __target = (byte*) nativePtr + 32;
                 *(int*) __target = *(int*) __source;
-                Module1.AssignStringIfDifferent((std.NativeKey*) (__target + 4), (std.NativeKey*) (__source + 4));
+                Module1.AssignStringIfDifferent((std.basic_string*) (__target + 4), (std.basic_string*) (__source + 4));
                 *(int*) (__target + 28) = *(int*) (__source + 28);
             }
         }
@@ -240,7 +240,7 @@ namespace galnolin.NBDocumentWrapper
                 if (ReferenceEquals(value, null))
                     throw new global::System.ArgumentNullException("value", "Cannot be null because it is passed by value.");
                 var __source = value.NativePtr;
-                Module1.AssignStringIfDifferent((std.NativeKey*) ((byte*) nativePtr + 64), (std.NativeKey*) __source);
+                Module1.AssignStringIfDifferent((std.basic_string*) ((byte*) nativePtr + 64), (std.basic_string*) __source);
             }
         }
 

@@ -15,7 +15,7 @@ namespace galnolin.NBDocumentWrapper
         public string GetTemporaryPath(string extension, string prefix)
         {
             var counter = (int*) ((byte*) NativePtr + 36);
-            return Path.Combine(Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 12)), prefix + ++*counter + extension);
+            return Path.Combine(Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 12)), prefix + ++*counter + extension);
         }
 
         /// <summary>Writes the document as a .notebook file; a file that cannot be written throws.</summary>

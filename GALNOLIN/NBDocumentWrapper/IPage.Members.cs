@@ -10,7 +10,7 @@ namespace galnolin
         {
             public void SetName(string name)
             {
-                Module1.SetStdString((std.NativeKey*) NativePtr, name);
+                Module1.SetStdString((std.basic_string*) NativePtr, name);
             }
 
             public void SetHeight(float height)
@@ -34,7 +34,7 @@ namespace galnolin
                 *(int*) ((byte*) NativePtr + 76) = (int) FillStyle.Pattern;
                 Module1.memmove((byte*) NativePtr + 100, foreground.NativePtr, 20u);
                 Module1.memmove((byte*) NativePtr + 120, background.NativePtr, 20u);
-                Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 140), style);
+                Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 140), style);
             }
 
             /// <summary>The image stretched over the page, inset by the four offsets (left, top, right, bottom); false where there is no such file.</summary>
@@ -43,7 +43,7 @@ namespace galnolin
                 if (!File.Exists(path))
                     return false;
                 *(int*) ((byte*) NativePtr + 76) = (int) FillStyle.Picture;
-                Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 164), path);
+                Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 164), path);
                 var offsets = (float*) ((byte*) NativePtr + 188);
                 offsets[0] = left;
                 offsets[1] = top;
@@ -92,7 +92,7 @@ namespace galnolin
             public IGroup AddGroup(string id)
             {
                 var group = Module1.ConstructGroup((NBDocumentWrapper.IGroup*) Module1.@new(144u));
-                Module1.SetStdString((std.NativeKey*) ((byte*) group + 120), id);
+                Module1.SetStdString((std.basic_string*) ((byte*) group + 120), id);
                 return new IGroup((NBDocumentWrapper.IGroup*) Add(group));
             }
 

@@ -12,8 +12,8 @@ namespace galnolin
             /// <summary>The id of the group this annotation belongs to.</summary>
             public string GroupId
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 92));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 92), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 92));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 92), value);
             }
         }
 
@@ -21,8 +21,8 @@ namespace galnolin
         {
             public string Path
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 120));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 120), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 120));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 120), value);
             }
         }
 
@@ -30,8 +30,8 @@ namespace galnolin
         {
             public string Rtf
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 120));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 120), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 120));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 120), value);
             }
         }
 
@@ -39,20 +39,20 @@ namespace galnolin
         {
             public string Path
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 120));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 120), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 120));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 120), value);
             }
 
             public string ThumbnailPath
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 144));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 144), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 144));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 144), value);
             }
 
             public string Title
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 168));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 168), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 168));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 168), value);
             }
         }
 
@@ -61,8 +61,8 @@ namespace galnolin
             /// <summary>The target of an external link.</summary>
             public string Url
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 4));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 4), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 4));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 4), value);
             }
         }
 
@@ -70,8 +70,8 @@ namespace galnolin
         {
             public string Path
             {
-                get => Module1.GetStdString((std.NativeKey*) NativePtr);
-                set => Module1.SetStdString((std.NativeKey*) NativePtr, value);
+                get => Module1.GetStdString((std.basic_string*) NativePtr);
+                set => Module1.SetStdString((std.basic_string*) NativePtr, value);
             }
         }
 
@@ -136,20 +136,20 @@ namespace galnolin
             /// <summary>The cell's text, as RTF.</summary>
             public string Text
             {
-                get => Module1.GetStdString((std.NativeKey*) NativePtr);
-                set => Module1.SetStdString((std.NativeKey*) NativePtr, value);
+                get => Module1.GetStdString((std.basic_string*) NativePtr);
+                set => Module1.SetStdString((std.basic_string*) NativePtr, value);
             }
 
             public string FillPattern
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 80));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 80), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 80));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 80), value);
             }
 
             public string PictureFillPath
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 144));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 144), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 144));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 144), value);
             }
         }
 
@@ -158,38 +158,38 @@ namespace galnolin
             /// <summary>The outline as SVG path data.</summary>
             public string Path
             {
-                get => Module1.GetStdString((std.NativeKey*) NativePtr);
-                set => Module1.SetStdString((std.NativeKey*) NativePtr, value);
+                get => Module1.GetStdString((std.basic_string*) NativePtr);
+                set => Module1.SetStdString((std.basic_string*) NativePtr, value);
             }
 
             public string DashStyle
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 48));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 48), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 48));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 48), value);
             }
 
             public string StartArrow
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 72));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 72), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 72));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 72), value);
             }
 
             public string EndArrow
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 96));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 96), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 96));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 96), value);
             }
 
             public string FillPattern
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 144));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 144), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 144));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 144), value);
             }
 
             public string PictureFillPath
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 208));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 208), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 208));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 208), value);
             }
         }
 
@@ -221,20 +221,20 @@ namespace galnolin
 
             public string DashStyle
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 156));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 156), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 156));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 156), value);
             }
 
             public string StartArrow
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 180));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 180), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 180));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 180), value);
             }
 
             public string EndArrow
             {
-                get => Module1.GetStdString((std.NativeKey*) ((byte*) NativePtr + 204));
-                set => Module1.SetStdString((std.NativeKey*) ((byte*) NativePtr + 204), value);
+                get => Module1.GetStdString((std.basic_string*) ((byte*) NativePtr + 204));
+                set => Module1.SetStdString((std.basic_string*) ((byte*) NativePtr + 204), value);
             }
         }
     }

@@ -269,7 +269,7 @@ namespace galnolin.NBDocumentWrapper
 
         private static string Text(byte* p, int offset)
         {
-            return Module1.GetStdString((std.NativeKey*) (p + offset));
+            return Module1.GetStdString((std.basic_string*) (p + offset));
         }
 
         private static string Invariant(string format, params object[] values)
