@@ -122,20 +122,20 @@ namespace galnolin.NBDocumentWrapper
 
         private XElement Annotation(byte* a)
         {
-            float x = F(a, 8), y = F(a, 12), height = F(a, 16), width = F(a, 20);
+            float x = Float(a, 8), y = Float(a, 12), height = Float(a, 16), width = Float(a, 20);
             XElement e;
             switch (*(int*) a)
             {
                 case 2:
                     e = new XElement(Svg + "svg", new XAttribute("class", "image"), new XAttribute("viewBox", Invariant("{0} {1} {2} {3}", x, y, width, height)),
                         new XAttribute("preserveAspectRatio", "none"),
-                        new XElement(Svg + "image", new XAttribute("x", F(a, 144)), new XAttribute("y", F(a, 148)), new XAttribute("width", F(a, 152)),
-                            new XAttribute("height", F(a, 156)), new XAttribute("preserveAspectRatio", "none"), new XAttribute(XLink + "href", Media(Text(a, 120)))));
+                        new XElement(Svg + "image", new XAttribute("x", Float(a, 144)), new XAttribute("y", Float(a, 148)), new XAttribute("width", Float(a, 152)),
+                            new XAttribute("height", Float(a, 156)), new XAttribute("preserveAspectRatio", "none"), new XAttribute(XLink + "href", Media(Text(a, 120)))));
                     break;
                 case 3:
                     e = new XElement(Svg + "foreignObject", new XAttribute("class", "text"), new XAttribute("valign", (TextShapeVerticalAnchor) (*(int*) (a + 172))),
-                        new XAttribute("halign", (TextShapeHorizontalAnchor) (*(int*) (a + 176))), new XAttribute("scale", F(a, 180)),
-                        new XAttribute("margin", Invariant("{0} {1} {2} {3}", F(a, 184), F(a, 188), F(a, 192), F(a, 196))), new XElement("rtf", Text(a, 120)));
+                        new XAttribute("halign", (TextShapeHorizontalAnchor) (*(int*) (a + 176))), new XAttribute("scale", Float(a, 180)),
+                        new XAttribute("margin", Invariant("{0} {1} {2} {3}", Float(a, 184), Float(a, 188), Float(a, 192), Float(a, 196))), new XElement("rtf", Text(a, 120)));
                     break;
                 case 4:
                     e = new XElement(Svg + "g", new XAttribute("class", "table"), new XAttribute("rows", *(int*) (a + 120)), new XAttribute("columns", *(int*) (a + 124)),
@@ -144,7 +144,7 @@ namespace galnolin.NBDocumentWrapper
                 case 5:
                 case 7:
                     e = new XElement(Svg + "polyline", new XAttribute("class", *(int*) a == 5 ? "line" : "ink"), new XAttribute("points", Points(a + 120)),
-                        new XAttribute("fill", "none"), new XAttribute("stroke-width", F(a, 152)));
+                        new XAttribute("fill", "none"), new XAttribute("stroke-width", Float(a, 152)));
                     Paint(e, "stroke", a + 132);
                     if (*(int*) a == 5)
                         Stroke(e, a, 156);
@@ -153,7 +153,7 @@ namespace galnolin.NBDocumentWrapper
                     break;
                 case 6:
                     var element = a + 120;
-                    e = new XElement(Svg + "path", new XAttribute("class", "polygon"), new XAttribute("d", Text(element, 0)), new XAttribute("stroke-width", F(element, 44)));
+                    e = new XElement(Svg + "path", new XAttribute("class", "polygon"), new XAttribute("d", Text(element, 0)), new XAttribute("stroke-width", Float(element, 44)));
                     Paint(e, "stroke", element + 24);
                     Stroke(e, element, 48);
                     Fill(e, element, 120, 124, 168, 188, 144, 208, 232);
@@ -171,9 +171,9 @@ namespace galnolin.NBDocumentWrapper
                     break;
             }
             e.Add(new XAttribute("x", x), new XAttribute("y", y), new XAttribute("width", width), new XAttribute("height", height));
-            if (F(a, 28) != 0 || *(a + 24) != 0 || *(a + 25) != 0)
+            if (Float(a, 28) != 0 || *(a + 24) != 0 || *(a + 25) != 0)
                 e.Add(new XAttribute("transform", Invariant("translate({0} {1}) rotate({2}) scale({3} {4}) translate({5} {6})", x + width / 2, y + height / 2,
-                    F(a, 28), *(a + 25) != 0 ? -1 : 1, *(a + 24) != 0 ? -1 : 1, -x - width / 2, -y - height / 2)));
+                    Float(a, 28), *(a + 25) != 0 ? -1 : 1, *(a + 24) != 0 ? -1 : 1, -x - width / 2, -y - height / 2)));
             if (*(a + 117) != 0)
                 e.Add(new XAttribute("locked", true));
             if (Text(a, 64).Length > 0)
@@ -192,16 +192,16 @@ namespace galnolin.NBDocumentWrapper
             for (var slot = vector[0]; slot < vector[1]; slot += 4)
             {
                 var c = (byte*) *(uint*) slot;
-                var rect = Rect("cell", F(c, 48), F(c, 52));
-                rect.Add(new XAttribute("x", F(c, 40)), new XAttribute("y", F(c, 44)), new XAttribute("row", *(int*) (c + 24)), new XAttribute("column", *(int*) (c + 28)),
+                var rect = Rect("cell", Float(c, 48), Float(c, 52));
+                rect.Add(new XAttribute("x", Float(c, 40)), new XAttribute("y", Float(c, 44)), new XAttribute("row", *(int*) (c + 24)), new XAttribute("column", *(int*) (c + 28)),
                     new XAttribute("columnSpan", *(int*) (c + 32)), new XAttribute("rowSpan", *(int*) (c + 36)));
                 Fill(rect, c, 56, 60, 104, 124, 80, 144, 168);
                 // a cell's own border where it has one, else the table's
                 var own = *(c + 188) != 0;
                 Paint(rect, "stroke", own ? c + 172 : table + 128);
-                rect.Add(new XAttribute("stroke-width", own ? F(c, 192) : F(table, 148)));
-                cells.Add(new XElement(Svg + "g", rect, new XElement(Svg + "foreignObject", new XAttribute("x", F(c, 40)), new XAttribute("y", F(c, 44)),
-                    new XAttribute("width", F(c, 48)), new XAttribute("height", F(c, 52)), new XElement("rtf", Text(c, 0)))));
+                rect.Add(new XAttribute("stroke-width", own ? Float(c, 192) : Float(table, 148)));
+                cells.Add(new XElement(Svg + "g", rect, new XElement(Svg + "foreignObject", new XAttribute("x", Float(c, 40)), new XAttribute("y", Float(c, 44)),
+                    new XAttribute("width", Float(c, 48)), new XAttribute("height", Float(c, 52)), new XElement("rtf", Text(c, 0)))));
             }
             return cells;
         }
@@ -262,7 +262,7 @@ namespace galnolin.NBDocumentWrapper
             return new XElement(Svg + "rect", new XAttribute("class", kind), new XAttribute("width", width), new XAttribute("height", height));
         }
 
-        private static float F(byte* p, int offset)
+        private static float Float(byte* p, int offset)
         {
             return *(float*) (p + offset);
         }
