@@ -264,7 +264,7 @@ internal partial class Module1
 
 	internal unsafe static void SetPageSelection(CNBDocumentParent* parent, PageSelection* pageSelection)
 	{
-		CopyVectorFrom((std.PageVector*)((byte*)(IntPtr)parent + 4), (std.PageVector*)pageSelection);
+		CopyVectorFrom((std.PageVector*)((byte*)parent + 4), (std.PageVector*)pageSelection);
 	}
 
 	internal unsafe static void DisposeDocumentParent(CNBDocumentParent* parent)
@@ -399,8 +399,7 @@ internal partial class Module1
 	{
 		if (target != _Right)
 		{
-			std.forward_iterator_tag forward_iterator_tag = default;
-			AssignRange(target, *(int*)_Right, *(int*)((byte*)_Right + 4), forward_iterator_tag);
+			AssignRange(target, *(int*)_Right, *(int*)((byte*)_Right + 4), default);
 		}
 		return target;
 	}
@@ -408,23 +407,14 @@ internal partial class Module1
 	internal unsafe static PAGE_ID* AppendPageId(std.PageVector* vector, PAGE_ID* pageId)
 	{
 		uint last = *(uint*)((byte*)vector + 4);
-		int hasRoom;
-		if (last == *(uint*)((byte*)vector + 8))
-		{
-			hasRoom = 0;
-		}
-		else
-		{
-			hasRoom = 1;
-		}
-		return hasRoom != 0 ? EmplaceBackPageId(vector, pageId) : EmplaceReallocate(vector, (int)last, pageId);
+		return last != *(uint*)((byte*)vector + 8) ? EmplaceBackPageId(vector, pageId) : EmplaceReallocate(vector, (int)last, pageId);
 	}
 
 	internal unsafe static PAGE_ID* EmplaceBackPageId(std.PageVector* vector, PAGE_ID* pageId)
 	{
 		int slot = *(int*)((byte*)vector + 4);
 		ATL.CStringData* data = CloneStringData((ATL.CStringData*)(*(int*)pageId - 16));
-		*(int*)slot = (int)((long)data + 16);
+		*(int*)slot = (int)((byte*)data + 16);
 		int last = *(int*)((byte*)vector + 4);
 		*(int*)((byte*)vector + 4) = last + 4;
 		return (PAGE_ID*)last;
@@ -456,8 +446,7 @@ internal partial class Module1
 	{
 		*(int*)pointer = 0;
 		*(int*)((byte*)pointer + 4) = 0;
-		std.ConstructTag tag = default;
-		SetPointerDeleter(pointer, _Px, tag);
+		SetPointerDeleter(pointer, _Px, default);
 		return pointer;
 	}
 
@@ -469,7 +458,7 @@ internal partial class Module1
 	{
 		int slot = *(int*)((byte*)range + 4);
 		ATL.CStringData* data = CloneStringData((ATL.CStringData*)(*(int*)pageId - 16));
-		*(int*)slot = (int)((long)data + 16);
+		*(int*)slot = (int)((byte*)data + 16);
 		*(int*)((byte*)range + 4) = *(int*)((byte*)range + 4) + 4;
 	}
 
@@ -702,7 +691,7 @@ internal partial class Module1
 		uint* buffer = AllocateInts((std.IntAllocator*)vector, _Newcapacity);
 		*(int*)vector = (int)buffer;
 		*(int*)((byte*)vector + 4) = (int)buffer;
-		*(int*)((byte*)vector + 8) = (int)((long)(int)_Newcapacity * 4L + (long)buffer);
+		*(int*)((byte*)vector + 8) = (int)(buffer + _Newcapacity);
 		return true;
 	}
 
@@ -973,7 +962,7 @@ internal partial class Module1
 		Gdiplus.PointF* buffer = AllocatePointFBuffer((std.PointAllocator*)vector, _Newcapacity);
 		*(int*)vector = (int)buffer;
 		*(int*)((byte*)vector + 4) = (int)buffer;
-		*(int*)((byte*)vector + 8) = (int)((long)(int)_Newcapacity * 8L + (long)buffer);
+		*(int*)((byte*)vector + 8) = (int)(buffer + _Newcapacity);
 		return true;
 	}
 
@@ -1084,16 +1073,10 @@ internal partial class Module1
 				{
 					growBy = capacity >> 1;
 					uint needed = nNewSize - capacity;
-					uint step;
 					if (needed > growBy)
 					{
-						step = needed;
+						growBy = needed;
 					}
-					else
-					{
-						step = growBy;
-					}
-					growBy = step;
 				}
 				uint target = growBy + capacity;
 				uint allocation;
