@@ -21,7 +21,7 @@ namespace galnolin.NBDocumentWrapper
             if (global::System.Object.ReferenceEquals(_0, null))
                 throw new global::System.ArgumentNullException("_0", "Cannot be null because it is a C++ reference (&).");
             var __native_0 = ((global::NBDocumentWrapper.Cell*) _0.NativePtr);
-            var __ret = (global::NBDocumentWrapper.Cell*) Module1.@new((uint) 220);
+            var __ret = (global::NBDocumentWrapper.Cell*) Module1.@new(220u);
             try
             {
                 global::NBDocumentWrapper.Cell* __result0;
@@ -31,7 +31,7 @@ namespace galnolin.NBDocumentWrapper
             }
             catch
             {
-                Module1.delete(__ret, (uint) 220);
+                Module1.delete(__ret, 220u);
                 throw;
             }
         }
@@ -66,7 +66,7 @@ namespace galnolin.NBDocumentWrapper
                 if (__ownsNativeInstance && __ptr != null)
                 {
                     Module1.DestroyCell(__ptr);
-                    Module1.delete(__ptr, (uint) 220);
+                    Module1.delete(__ptr, 220u);
                 }
                 NativePtr = null;
             }

@@ -47,7 +47,7 @@ namespace galnolin.NBDocumentWrapper
                 var __ptr = (global::NBDocumentWrapper.Column*)__Instance;
                 if (__ownsNativeInstance && __ptr != null)
                 {
-                    Module1.delete(__ptr, (uint) 4);
+                    Module1.delete(__ptr, 4u);
                 }
                 NativePtr = null;
             }

@@ -24,7 +24,7 @@ namespace galnolin.NBDocumentWrapper
             if (global::System.Object.ReferenceEquals(_0, null))
                 throw new global::System.ArgumentNullException("_0", "Cannot be null because it is a C++ reference (&).");
             var __native_0 = ((global::NBDocumentWrapper.Element*) _0.NativePtr);
-            var __ret = (global::NBDocumentWrapper.Element*) Module1.@new((uint) 236);
+            var __ret = (global::NBDocumentWrapper.Element*) Module1.@new(236u);
             try
             {
                 global::NBDocumentWrapper.Element* __result0;
@@ -34,7 +34,7 @@ namespace galnolin.NBDocumentWrapper
             }
             catch
             {
-                Module1.delete(__ret, (uint) 236);
+                Module1.delete(__ret, 236u);
                 throw;
             }
         }
@@ -69,7 +69,7 @@ namespace galnolin.NBDocumentWrapper
                 if (__ownsNativeInstance && __ptr != null)
                 {
                     Module1.DestroyElement(__ptr);
-                    Module1.delete(__ptr, (uint) 236);
+                    Module1.delete(__ptr, 236u);
                 }
                 NativePtr = null;
             }

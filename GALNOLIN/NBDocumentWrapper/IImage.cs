@@ -18,7 +18,7 @@ namespace galnolin.NBDocumentWrapper
                 if (global::System.Object.ReferenceEquals(_0, null))
                     throw new global::System.ArgumentNullException("_0", "Cannot be null because it is a C++ reference (&).");
                 var __native_0 = ((global::NBDocumentWrapper.IImage*) _0.NativePtr);
-                var __ret = (global::NBDocumentWrapper.IImage*) Module1.@new((uint) 160);
+                var __ret = (global::NBDocumentWrapper.IImage*) Module1.@new(160u);
                 try
                 {
                     global::NBDocumentWrapper.IImage* __result0;
@@ -28,7 +28,7 @@ namespace galnolin.NBDocumentWrapper
                 }
                 catch
                 {
-                    Module1.delete(__ret, (uint) 160);
+                    Module1.delete(__ret, 160u);
                     throw;
                 }
             }
@@ -44,7 +44,7 @@ namespace galnolin.NBDocumentWrapper
             try
             {
                 __ownsNativeInstance = true;
-                var __ret = (global::NBDocumentWrapper.IImage*) Module1.@new((uint) 160);
+                var __ret = (global::NBDocumentWrapper.IImage*) Module1.@new(160u);
                 try
                 {
                     global::NBDocumentWrapper.IImage* __result0;
@@ -54,7 +54,7 @@ namespace galnolin.NBDocumentWrapper
                 }
                 catch
                 {
-                    Module1.delete(__ret, (uint) 160);
+                    Module1.delete(__ret, 160u);
                     throw;
                 }
             }
