@@ -704,7 +704,7 @@ internal partial class Module1
 		WriteFloat(os, *(float*)x);
 	}
 
-	internal unsafe static int CopyMemoryGuarded(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize)
+	internal unsafe static int memcpy_s(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize)
 	{
 		if (_SourceSize == 0)
 		{
@@ -1096,7 +1096,7 @@ internal partial class Module1
 				int size = *(int*)((byte*)array + 4);
 				Gdiplus.PointF* oldData = (Gdiplus.PointF*)*(uint*)array;
 				uint bytes = (uint)(size * 8);
-				switch (CopyMemoryGuarded(newData, bytes, oldData, bytes))
+				switch (memcpy_s(newData, bytes, oldData, bytes))
 				{
 				case 0:
 				case 80:
