@@ -841,16 +841,16 @@ internal unsafe partial class Module1 {
         ckk(picker).KeepImageSize = keepSize != 0;
     }
 
-    internal static unsafe void cgp(CProperties2ComboBox* p) {
+    internal static unsafe void ComboBoxResetContent(CProperties2ComboBox* p) {
         cjy((ig*)((byte*)p + 4)).ResetContent();
     }
 
-    internal static unsafe int cgq(CProperties2ComboBox* p, char* lpszString) {
+    internal static unsafe int ComboBoxAddString(CProperties2ComboBox* p, char* lpszString) {
         cjy((ig*)((byte*)p + 4)).AddString(new string(lpszString));
         return 0;
     }
 
-    internal static unsafe int cgr(CProperties2ComboBox* p) {
+    internal static unsafe int ComboBoxGetCurSel(CProperties2ComboBox* p) {
         int result = -1;
         var comboBox = ((ig*)((byte*)p + 4));
         if (cjz(comboBox) != null) {
@@ -859,7 +859,7 @@ internal unsafe partial class Module1 {
         return result;
     }
 
-    internal static unsafe int cgs(CProperties2ComboBox* p, int nSelect) {
+    internal static unsafe int ComboBoxSetCurSel(CProperties2ComboBox* p, int nSelect) {
         var comboBox = ((ig*)((byte*)p + 4));
         if (cjz(comboBox) != null) {
             cjy(comboBox).SetCurrentSelection(nSelect);
@@ -867,19 +867,19 @@ internal unsafe partial class Module1 {
         return nSelect;
     }
 
-    internal static unsafe int cgu(CProperties2ComboBox* p) {
+    internal static unsafe int ComboBoxGetCount(CProperties2ComboBox* p) {
         return cjy((ig*)((byte*)p + 4)).GetCount();
     }
 
-    internal static unsafe int cgv(CProperties2ComboBox* p, int nStartAfter, char* lpszString) {
+    internal static unsafe int ComboBoxSelectString(CProperties2ComboBox* p, int nStartAfter, char* lpszString) {
         return cjy((ig*)((byte*)p + 4)).SelectString(new string(lpszString));
     }
 
-    internal static unsafe int cgw(CProperties2ComboBox* p, int nIndexStart, char* lpszFind) {
+    internal static unsafe int ComboBoxFindStringExact(CProperties2ComboBox* p, int nIndexStart, char* lpszFind) {
         return cjy((ig*)((byte*)p + 4)).Values.IndexOf(new string(lpszFind));
     }
 
-    internal static unsafe int cgx(CProperties2ComboBox* p, int nCmdShow) {
+    internal static unsafe int ComboBoxShowWindow(CProperties2ComboBox* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -898,7 +898,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int cgy(CProperties2ComboBox* p, int bEnable) {
+    internal static unsafe int ComboBoxEnableWindow(CProperties2ComboBox* p, int bEnable) {
         var comboBox = ((ig*)((byte*)p + 4));
         if (cjz(comboBox) != null) {
             cjy(comboBox).IsEnabled = ((bEnable == 0) ? 0 : 1) != 0;
@@ -906,7 +906,7 @@ internal unsafe partial class Module1 {
         return bEnable;
     }
 
-    internal static unsafe void cha(CProperties2ComboBox* p, char* lpszString) {
+    internal static unsafe void ComboBoxSetNewItem(CProperties2ComboBox* p, char* lpszString) {
         cjy((ig*)((byte*)p + 4)).SetNewItem(new string(lpszString));
     }
 

@@ -25,42 +25,42 @@ namespace GALNOLIN.Tests {
             var model = new ComboBoxViewModel();
             var p = (CProperties2ComboBox*)Control(4, model);
             fixed (char* apple = "Apple", banana = "Banana", cherry = "Cherry", ba = "ba", dates = "Dates", none = "x") {
-                Module1.cgq(p, apple);
-                Module1.cgq(p, banana);
-                Module1.cgq(p, cherry);
-                Assert.Equal(3, Module1.cgu(p));
+                Module1.ComboBoxAddString(p, apple);
+                Module1.ComboBoxAddString(p, banana);
+                Module1.ComboBoxAddString(p, cherry);
+                Assert.Equal(3, Module1.ComboBoxGetCount(p));
                 Assert.Equal(new[] { "Apple", "Banana", "Cherry" }, model.Values);
 
-                Assert.Equal(2, Module1.cgs(p, 2));
-                Assert.Equal(2, Module1.cgr(p));
-                Assert.Equal(1, Module1.cgv(p, -1, ba));
-                Assert.Equal(1, Module1.cgr(p));
-                Assert.Equal(-1, Module1.cgv(p, -1, none));
-                Assert.Equal(1, Module1.cgr(p));
-                Assert.Equal(2, Module1.cgw(p, -1, cherry));
-                Assert.Equal(-1, Module1.cgw(p, -1, ba));
+                Assert.Equal(2, Module1.ComboBoxSetCurSel(p, 2));
+                Assert.Equal(2, Module1.ComboBoxGetCurSel(p));
+                Assert.Equal(1, Module1.ComboBoxSelectString(p, -1, ba));
+                Assert.Equal(1, Module1.ComboBoxGetCurSel(p));
+                Assert.Equal(-1, Module1.ComboBoxSelectString(p, -1, none));
+                Assert.Equal(1, Module1.ComboBoxGetCurSel(p));
+                Assert.Equal(2, Module1.ComboBoxFindStringExact(p, -1, cherry));
+                Assert.Equal(-1, Module1.ComboBoxFindStringExact(p, -1, ba));
 
-                Module1.cha(p, dates);
-                Assert.Equal(4, Module1.cgu(p));
-                Assert.Equal(3, Module1.cgr(p));
+                Module1.ComboBoxSetNewItem(p, dates);
+                Assert.Equal(4, Module1.ComboBoxGetCount(p));
+                Assert.Equal(3, Module1.ComboBoxGetCurSel(p));
 
-                Assert.Equal(0, Module1.cgy(p, 0));
+                Assert.Equal(0, Module1.ComboBoxEnableWindow(p, 0));
                 Assert.False(model.IsEnabled);
-                Module1.cgy(p, 7);
+                Module1.ComboBoxEnableWindow(p, 7);
                 Assert.True(model.IsEnabled);
 
-                Module1.cgp(p);
-                Assert.Equal(0, Module1.cgu(p));
-                Assert.Equal(-1, Module1.cgr(p));
+                Module1.ComboBoxResetContent(p);
+                Assert.Equal(0, Module1.ComboBoxGetCount(p));
+                Assert.Equal(-1, Module1.ComboBoxGetCurSel(p));
             }
         }
 
         [Fact]
         public void ComboBoxWithoutViewModelGivesNoSelection() {
             var p = (CProperties2ComboBox*)Control(4, null);
-            Assert.Equal(-1, Module1.cgr(p));
-            Assert.Equal(3, Module1.cgs(p, 3));
-            Assert.Equal(1, Module1.cgy(p, 1));
+            Assert.Equal(-1, Module1.ComboBoxGetCurSel(p));
+            Assert.Equal(3, Module1.ComboBoxSetCurSel(p, 3));
+            Assert.Equal(1, Module1.ComboBoxEnableWindow(p, 1));
         }
 
         [Fact]
@@ -118,7 +118,7 @@ namespace GALNOLIN.Tests {
         [Fact]
         public void ShowWindowShowsOnlyForShowAndShowNormal() {
             var controls = new (ShowWindow show, int offset, ElementViewModelBase model)[] {
-                ((p, n) => Module1.cgx((CProperties2ComboBox*)p, n), 4, new ComboBoxViewModel()),
+                ((p, n) => Module1.ComboBoxShowWindow((CProperties2ComboBox*)p, n), 4, new ComboBoxViewModel()),
                 ((p, n) => Module1.cgf((CProperties2ItemButton*)p, n), -8, new ToggleViewModel()),
                 ((p, n) => Module1.chq((CProperties2GraphSpinButton*)p, n), 8, new GraphSpinButtonViewModel()),
                 ((p, n) => Module1.chw((CProperties2CustomEdit*)p, n), 4, new CustomEditViewModel()),
