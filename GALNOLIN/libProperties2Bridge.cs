@@ -774,17 +774,17 @@ internal unsafe partial class Module1 {
         ((CWnd**)((byte*)p + 16))[0] = pView;
     }
 
-    internal static unsafe void cgb(CProperties2ItemButton* p) {
+    internal static unsafe void ItemButtonFreeToggle(CProperties2ItemButton* p) {
         cko((ie*)((byte*)p - 8));
     }
 
-    internal static unsafe void cgd(CProperties2ItemButton* p, int nCheck) {
+    internal static unsafe void ItemButtonSetCheck(CProperties2ItemButton* p, int nCheck) {
         libProperties2.ToggleViewModel toggle = ckn((ie*)((byte*)p - 8));
         byte isChecked = (byte)((nCheck == 1) ? 1 : 0);
         toggle.IsChecked = isChecked != 0;
     }
 
-    internal static unsafe int cge(CProperties2ItemButton* p) {
+    internal static unsafe int ItemButtonGetCheck(CProperties2ItemButton* p) {
         bool isChecked = ckn((ie*)((byte*)p - 8)).IsChecked;
         int result;
         if (!(isChecked)) {
@@ -796,7 +796,7 @@ internal unsafe partial class Module1 {
         return result;
     }
 
-    internal static unsafe int cgf(CProperties2ItemButton* p, int nCmdShow) {
+    internal static unsafe int ItemButtonShowWindow(CProperties2ItemButton* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -815,7 +815,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int cgk(CProperties2ImgFillScaleFitOption* p, int nCmdShow) {
+    internal static unsafe int ScaleFitOptionShowWindow(CProperties2ImgFillScaleFitOption* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -834,7 +834,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe void cgl(CProperties2ImgFillScaleFitOption* p, [MarshalAs(UnmanagedType.U1)] bool bScaleToFit) {
+    internal static unsafe void ScaleFitOptionSetScaleToFit(CProperties2ImgFillScaleFitOption* p, [MarshalAs(UnmanagedType.U1)] bool bScaleToFit) {
         var picker = ((iu*)((byte*)p + 8));
         ckk(picker).ScaleImageToFit = bScaleToFit;
         byte keepSize = (byte)(((!(bScaleToFit)) ? 1 : 0));
@@ -933,15 +933,15 @@ internal unsafe partial class Module1 {
         return (libProperties2.PROPTABGROUP)(((int*)((byte*)p + 4))[0]);
     }
 
-    internal static unsafe float cho(CProperties2GraphSpinButton* p) {
+    internal static unsafe float GraphSpinButtonGetNumber(CProperties2GraphSpinButton* p) {
         return cjr(((ik*)((byte*)p + 8))).Number;
     }
 
-    internal static unsafe void chp(CProperties2GraphSpinButton* p, float fValue) {
+    internal static unsafe void GraphSpinButtonSetNumber(CProperties2GraphSpinButton* p, float fValue) {
         cjr(((ik*)((byte*)p + 8))).Number = fValue;
     }
 
-    internal static unsafe int chq(CProperties2GraphSpinButton* p, int nCmdShow) {
+    internal static unsafe int GraphSpinButtonShowWindow(CProperties2GraphSpinButton* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -960,7 +960,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int chw(CProperties2CustomEdit* p, int nCmdShow) {
+    internal static unsafe int CustomEditShowWindow(CProperties2CustomEdit* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -979,7 +979,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe void chx(CProperties2CustomEdit* p, char* lpszString) {
+    internal static unsafe void CustomEditSetWindowText(CProperties2CustomEdit* p, char* lpszString) {
         cjo((il*)((byte*)p + 4)).Text = new string(lpszString);
     }
 
@@ -991,7 +991,7 @@ internal unsafe partial class Module1 {
         return (ulong)((long*)((byte*)p + 8))[0];
     }
 
-    internal static unsafe int cik(CProperties2TabTransparencyDragger* p, int nCmdShow) {
+    internal static unsafe int TransparencyDraggerShowWindow(CProperties2TabTransparencyDragger* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -1010,7 +1010,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int cio(CProperties2TabThicknessSelector* p, int nCmdShow) {
+    internal static unsafe int ThicknessSelectorShowWindow(CProperties2TabThicknessSelector* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:
@@ -1029,7 +1029,7 @@ internal unsafe partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int cis(CProperties2ParagraphButtons* p, int nCmdShow) {
+    internal static unsafe int ParagraphButtonsShowWindow(CProperties2ParagraphButtons* p, int nCmdShow) {
         bool isVisible;
         switch (nCmdShow) {
             case 1:

@@ -68,14 +68,14 @@ namespace GALNOLIN.Tests {
             var toggle = new ToggleViewModel();
             byte* p = Control(-8, toggle);
             var button = (CProperties2ItemButton*)p;
-            Module1.cgd(button, 1);
+            Module1.ItemButtonSetCheck(button, 1);
             Assert.True(toggle.IsChecked);
-            Assert.Equal(1, Module1.cge(button));
-            Module1.cgd(button, 2);
+            Assert.Equal(1, Module1.ItemButtonGetCheck(button));
+            Module1.ItemButtonSetCheck(button, 2);
             Assert.False(toggle.IsChecked);
-            Assert.Equal(0, Module1.cge(button));
+            Assert.Equal(0, Module1.ItemButtonGetCheck(button));
 
-            Module1.cgb(button);
+            Module1.ItemButtonFreeToggle(button);
             Assert.Equal(0, *(int*)(p - 8));
         }
 
@@ -83,14 +83,14 @@ namespace GALNOLIN.Tests {
         public void SpinButtonAndEditSetTheirValues() {
             var spin = new GraphSpinButtonViewModel();
             var spinButton = (CProperties2GraphSpinButton*)Control(8, spin);
-            Module1.chp(spinButton, 2.5f);
+            Module1.GraphSpinButtonSetNumber(spinButton, 2.5f);
             Assert.Equal(2.5f, spin.Number);
             spin.Number = -4f;
-            Assert.Equal(-4f, Module1.cho(spinButton));
+            Assert.Equal(-4f, Module1.GraphSpinButtonGetNumber(spinButton));
 
             var edit = new CustomEditViewModel();
             fixed (char* text = "12 pt") {
-                Module1.chx((CProperties2CustomEdit*)Control(4, edit), text);
+                Module1.CustomEditSetWindowText((CProperties2CustomEdit*)Control(4, edit), text);
             }
             Assert.Equal("12 pt", edit.Text);
         }
@@ -102,16 +102,16 @@ namespace GALNOLIN.Tests {
             *(int*)(p - 8) = *(int*)(p + 8);
             var option = (CProperties2ImgFillScaleFitOption*)p;
 
-            Module1.cgl(option, true);
+            Module1.ScaleFitOptionSetScaleToFit(option, true);
             Assert.True(picker.ScaleImageToFit);
             Assert.False(picker.KeepImageSize);
-            Module1.cgl(option, false);
+            Module1.ScaleFitOptionSetScaleToFit(option, false);
             Assert.False(picker.ScaleImageToFit);
             Assert.True(picker.KeepImageSize);
 
-            Assert.Equal(1, Module1.cgk(option, 5));
+            Assert.Equal(1, Module1.ScaleFitOptionShowWindow(option, 5));
             Assert.True(picker.AreScaleFitOptionsVisible);
-            Module1.cgk(option, 0);
+            Module1.ScaleFitOptionShowWindow(option, 0);
             Assert.False(picker.AreScaleFitOptionsVisible);
         }
 
@@ -119,12 +119,12 @@ namespace GALNOLIN.Tests {
         public void ShowWindowShowsOnlyForShowAndShowNormal() {
             var controls = new (ShowWindow show, int offset, ElementViewModelBase model)[] {
                 ((p, n) => Module1.ComboBoxShowWindow((CProperties2ComboBox*)p, n), 4, new ComboBoxViewModel()),
-                ((p, n) => Module1.cgf((CProperties2ItemButton*)p, n), -8, new ToggleViewModel()),
-                ((p, n) => Module1.chq((CProperties2GraphSpinButton*)p, n), 8, new GraphSpinButtonViewModel()),
-                ((p, n) => Module1.chw((CProperties2CustomEdit*)p, n), 4, new CustomEditViewModel()),
-                ((p, n) => Module1.cik((CProperties2TabTransparencyDragger*)p, n), 4, new ElementViewModelBase()),
-                ((p, n) => Module1.cio((CProperties2TabThicknessSelector*)p, n), 4, new ElementViewModelBase()),
-                ((p, n) => Module1.cis((CProperties2ParagraphButtons*)p, n), 4, new ElementViewModelBase()),
+                ((p, n) => Module1.ItemButtonShowWindow((CProperties2ItemButton*)p, n), -8, new ToggleViewModel()),
+                ((p, n) => Module1.GraphSpinButtonShowWindow((CProperties2GraphSpinButton*)p, n), 8, new GraphSpinButtonViewModel()),
+                ((p, n) => Module1.CustomEditShowWindow((CProperties2CustomEdit*)p, n), 4, new CustomEditViewModel()),
+                ((p, n) => Module1.TransparencyDraggerShowWindow((CProperties2TabTransparencyDragger*)p, n), 4, new ElementViewModelBase()),
+                ((p, n) => Module1.ThicknessSelectorShowWindow((CProperties2TabThicknessSelector*)p, n), 4, new ElementViewModelBase()),
+                ((p, n) => Module1.ParagraphButtonsShowWindow((CProperties2ParagraphButtons*)p, n), 4, new ElementViewModelBase()),
             };
             foreach (var control in controls) {
                 byte* p = Control(control.offset, control.model);
