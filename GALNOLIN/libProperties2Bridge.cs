@@ -124,7 +124,7 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static unsafe uint btd(Gdiplus.Color* p) {
+    internal static unsafe uint ColorToCOLORREF(Gdiplus.Color* p) {
         uint argb = (uint)(((int*)p)[0]);
         return ((uint)((byte)(argb >> 8)) | ((uint)((byte)argb) << 8)) << 8 | (uint)((byte)(argb >> 16));
     }
@@ -722,22 +722,22 @@ internal unsafe partial class Module1 {
         _atexit_m(&cfa);
     }
 
-    internal static unsafe void cfd(CProperties2Tab* p, ATL.bj* csSelected) {
+    internal static unsafe void TabSetSelected(CProperties2Tab* p, ATL.bj* csSelected) {
         ReleaseStringData(((int*)csSelected)[0] - 16);
     }
 
-    internal static unsafe void cff(CProperties2TabGroup* p, ATL.bj* csTitle) {
+    internal static unsafe void TabGroupSetTitle(CProperties2TabGroup* p, ATL.bj* csTitle) {
     }
 
     internal static unsafe CWnd* cfg(CProperties2TabGroup* p) {
         return null;
     }
 
-    internal static unsafe void cfn(CProperties2Tab* p, std.ia* pItem) {
+    internal static unsafe void TabAddGroup(CProperties2Tab* p, std.ia* pItem) {
         ckd(((std.ib*)((byte*)p + 20)), pItem);
     }
 
-    internal static unsafe void cfq(CProperties2Tab* p, ATL.ic* groups) {
+    internal static unsafe void TabGetGroups(CProperties2Tab* p, ATL.ic* groups) {
         var item = ((std.ia*)(((int*)((byte*)p + 20))[0]));
         var end = ((std.ia*)(((int*)((byte*)p + 20))[1]));
         if (item != end) {
@@ -748,29 +748,29 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static unsafe void cfr(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsVisible) {
+    internal static unsafe void TabSetSaveToolSettingsVisible(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsVisible) {
         ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsVisible(bIsVisible);
     }
 
-    internal static unsafe void cfs(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsEnabled, PROPERTYID propChanged, [MarshalAs(UnmanagedType.U1)] bool bUpdateView) {
+    internal static unsafe void TabSetSaveToolSettingsEnabled(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsEnabled, PROPERTYID propChanged, [MarshalAs(UnmanagedType.U1)] bool bUpdateView) {
         ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsEnabled(bIsEnabled);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cft(CProperties2Tab* p) {
+    internal static unsafe bool TabIsSaveToolSettingsVisible(CProperties2Tab* p) {
         return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsVisible();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool cfu(CProperties2Tab* p) {
+    internal static unsafe bool TabIsSaveToolSettingsEnabled(CProperties2Tab* p) {
         return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsEnabled();
     }
 
-    internal static unsafe CWnd* cfx(CProperties2Tab* p) {
+    internal static unsafe CWnd* TabGetView(CProperties2Tab* p) {
         return ((CWnd**)((byte*)p + 16))[0];
     }
 
-    internal static unsafe void cfy(CProperties2Tab* p, CWnd* pView) {
+    internal static unsafe void TabSetView(CProperties2Tab* p, CWnd* pView) {
         ((CWnd**)((byte*)p + 16))[0] = pView;
     }
 
@@ -918,7 +918,7 @@ internal unsafe partial class Module1 {
         return (ulong)((long*)((byte*)p + 16))[0];
     }
 
-    internal static unsafe void chj(CProperties2TabGroup* p, ATL.ij* elements) {
+    internal static unsafe void TabGroupGetElements(CProperties2TabGroup* p, ATL.ij* elements) {
         var element = ((std.ii*)(((int*)((byte*)p + 24))[0]));
         var end = ((std.ii*)(((int*)((byte*)p + 24))[1]));
         if (element != end) {
@@ -929,7 +929,7 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static unsafe libProperties2.PROPTABGROUP chk(CProperties2TabGroup* p) {
+    internal static unsafe libProperties2.PROPTABGROUP TabGroupGetKind(CProperties2TabGroup* p) {
         return (libProperties2.PROPTABGROUP)(((int*)((byte*)p + 4))[0]);
     }
 

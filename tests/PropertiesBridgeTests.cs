@@ -145,14 +145,14 @@ namespace GALNOLIN.Tests {
         public void TabSaveToolSettingsFollowTheCalls() {
             var model = new PropertiesTabViewModel();
             var tab = (CProperties2Tab*)Control(32, model);
-            Module1.cfr(tab, true);
-            Module1.cfs(tab, true, default(PROPERTYID), false);
-            Assert.True(Module1.cft(tab));
-            Assert.True(Module1.cfu(tab));
-            Module1.cfs(tab, false, default(PROPERTYID), true);
-            Assert.True(Module1.cft(tab));
-            Assert.False(Module1.cfu(tab));
-            Module1.cfr(tab, false);
+            Module1.TabSetSaveToolSettingsVisible(tab, true);
+            Module1.TabSetSaveToolSettingsEnabled(tab, true, default(PROPERTYID), false);
+            Assert.True(Module1.TabIsSaveToolSettingsVisible(tab));
+            Assert.True(Module1.TabIsSaveToolSettingsEnabled(tab));
+            Module1.TabSetSaveToolSettingsEnabled(tab, false, default(PROPERTYID), true);
+            Assert.True(Module1.TabIsSaveToolSettingsVisible(tab));
+            Assert.False(Module1.TabIsSaveToolSettingsEnabled(tab));
+            Module1.TabSetSaveToolSettingsVisible(tab, false);
             Assert.False(model.IsSaveToolSettingsVisible());
         }
 
@@ -160,15 +160,15 @@ namespace GALNOLIN.Tests {
         public void TabKeepsItsViewAndGroupsInOrder() {
             var tab = (CProperties2Tab*)Control(32, new PropertiesTabViewModel());
             var view = (CWnd*)Module1.@new(4u);
-            Module1.cfy(tab, view);
-            Assert.True(Module1.cfx(tab) == view);
+            Module1.TabSetView(tab, view);
+            Assert.True(Module1.TabGetView(tab) == view);
 
             long item;
             for (item = 1; item <= 6; item++) {
-                Module1.cfn(tab, (std.ia*)&item);
+                Module1.TabAddGroup(tab, (std.ia*)&item);
             }
             int* groups = (int*)Module1.calloc(4u, 4u);
-            Module1.cfq(tab, (ATL.ic*)groups);
+            Module1.TabGetGroups(tab, (ATL.ic*)groups);
             Assert.Equal(6, groups[1]);
             Assert.True(groups[2] >= 6);
             for (int i = 0; i < 6; i++) {
@@ -179,7 +179,7 @@ namespace GALNOLIN.Tests {
             int* data = (int*)Module1.@new(24u);
             data[1] = 1; data[2] = 3; data[3] = 2;
             int selected = (int)(data + 4);
-            Module1.cfd(tab, (ATL.bj*)&selected);
+            Module1.TabSetSelected(tab, (ATL.bj*)&selected);
             Assert.Equal(1, data[3]);
         }
 
@@ -196,11 +196,11 @@ namespace GALNOLIN.Tests {
             *(int*)(group + 32) = (int)(elements + 3);
 
             var g = (CProperties2TabGroup*)group;
-            Assert.Equal((PROPTABGROUP)3, Module1.chk(g));
+            Assert.Equal((PROPTABGROUP)3, Module1.TabGroupGetKind(g));
             Assert.Equal(0x1122334455UL, Module1.chg(g));
             Assert.Equal(ulong.MaxValue - 1, Module1.chi(g));
             int* array = (int*)Module1.calloc(4u, 4u);
-            Module1.chj(g, (ATL.ij*)array);
+            Module1.TabGroupGetElements(g, (ATL.ij*)array);
             Assert.Equal(3, array[1]);
             Assert.Equal(new long[] { 7, 8, 9 }, new[] { ((long*)array[0])[0], ((long*)array[0])[1], ((long*)array[0])[2] });
 
@@ -212,7 +212,7 @@ namespace GALNOLIN.Tests {
         [Fact]
         public void ColorBecomesColorref() {
             uint argb = 0x80112233;
-            Assert.Equal(0x00332211u, Module1.btd((Gdiplus.Color*)&argb));
+            Assert.Equal(0x00332211u, Module1.ColorToCOLORREF((Gdiplus.Color*)&argb));
         }
     }
 }
