@@ -18,48 +18,48 @@ internal unsafe partial class Module1 {
     internal static double aqe;
     internal static double aqg;
 
-    internal static unsafe libProperties2.ElementViewModelBase cjd(ir* p) {
+    internal static unsafe libProperties2.ElementViewModelBase GetParagraphButtonsViewModel(ParagraphButtonsViewModelRoot* p) {
         return (libProperties2.ElementViewModelBase)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.ElementViewModelBase cjf(ip* p) {
+    internal static unsafe libProperties2.ElementViewModelBase GetThicknessSelectorViewModel(ThicknessSelectorViewModelRoot* p) {
         return (libProperties2.ElementViewModelBase)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.ElementViewModelBase cji(io* p) {
+    internal static unsafe libProperties2.ElementViewModelBase GetTransparencyDraggerViewModel(TransparencyDraggerViewModelRoot* p) {
         return (libProperties2.ElementViewModelBase)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.CustomEditViewModel cjo(il* p) {
+    internal static unsafe libProperties2.CustomEditViewModel GetCustomEditViewModel(CustomEditViewModelRoot* p) {
         return (libProperties2.CustomEditViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.GraphSpinButtonViewModel cjr(ik* p) {
+    internal static unsafe libProperties2.GraphSpinButtonViewModel GetGraphSpinButtonViewModel(GraphSpinButtonViewModelRoot* p) {
         return (libProperties2.GraphSpinButtonViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.ComboBoxViewModel cjy(ig* p) {
+    internal static unsafe libProperties2.ComboBoxViewModel GetComboBoxViewModel(ComboBoxViewModelRoot* p) {
         return (libProperties2.ComboBoxViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe object cjz(ig* p) {
+    internal static unsafe object GetComboBoxTarget(ComboBoxViewModelRoot* p) {
         return GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.PropertiesTabViewModel ckh(hz* p) {
+    internal static unsafe libProperties2.PropertiesTabViewModel GetTabViewModel(TabViewModelRoot* p) {
         return (libProperties2.PropertiesTabViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.ImageFillPickerViewModel ckk(iu* p) {
+    internal static unsafe libProperties2.ImageFillPickerViewModel GetImageFillPickerViewModel(ImageFillPickerViewModelRoot* p) {
         return (libProperties2.ImageFillPickerViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
-    internal static unsafe libProperties2.ToggleViewModel ckn(ie* p) {
+    internal static unsafe libProperties2.ToggleViewModel GetToggleViewModel(ToggleViewModelRoot* p) {
         return (libProperties2.ToggleViewModel)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;
     }
 
     // ~gcroot: frees the handle.
-    internal static unsafe void cko(ie* p) {
+    internal static unsafe void FreeToggleViewModelRoot(ToggleViewModelRoot* p) {
         FreeGCHandle((HandleSlot*)p);
     }
 

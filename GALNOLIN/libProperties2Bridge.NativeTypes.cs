@@ -121,47 +121,47 @@ internal struct type_info {
 
 /// <summary>gcroot of the tab's view model.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct hz {
+internal struct TabViewModelRoot {
 }
 
 /// <summary>gcroot of a ToggleViewModel.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ie {
+internal struct ToggleViewModelRoot {
 }
 
 /// <summary>gcroot of a ComboBoxViewModel.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ig {
+internal struct ComboBoxViewModelRoot {
 }
 
 /// <summary>gcroot of a GraphSpinButtonViewModel.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ik {
+internal struct GraphSpinButtonViewModelRoot {
 }
 
 /// <summary>gcroot of a CustomEditViewModel.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct il {
+internal struct CustomEditViewModelRoot {
 }
 
 /// <summary>gcroot of the transparency dragger's view model.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct io {
+internal struct TransparencyDraggerViewModelRoot {
 }
 
 /// <summary>gcroot of the thickness selector's view model.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ip {
+internal struct ThicknessSelectorViewModelRoot {
 }
 
 /// <summary>gcroot of the paragraph buttons' view model.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct ir {
+internal struct ParagraphButtonsViewModelRoot {
 }
 
 /// <summary>gcroot of an ImageFillPickerViewModel.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct iu {
+internal struct ImageFillPickerViewModelRoot {
 }
 
 namespace ATL {

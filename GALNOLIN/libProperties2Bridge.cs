@@ -749,21 +749,21 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void TabSetSaveToolSettingsVisible(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsVisible) {
-        ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsVisible(bIsVisible);
+        GetTabViewModel((TabViewModelRoot*)((byte*)p + 32)).SetSaveToolSettingsVisible(bIsVisible);
     }
 
     internal static unsafe void TabSetSaveToolSettingsEnabled(CProperties2Tab* p, [MarshalAs(UnmanagedType.U1)] bool bIsEnabled, PROPERTYID propChanged, [MarshalAs(UnmanagedType.U1)] bool bUpdateView) {
-        ckh(((hz*)((byte*)p + 32))).SetSaveToolSettingsEnabled(bIsEnabled);
+        GetTabViewModel((TabViewModelRoot*)((byte*)p + 32)).SetSaveToolSettingsEnabled(bIsEnabled);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool TabIsSaveToolSettingsVisible(CProperties2Tab* p) {
-        return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsVisible();
+        return GetTabViewModel((TabViewModelRoot*)((byte*)p + 32)).IsSaveToolSettingsVisible();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool TabIsSaveToolSettingsEnabled(CProperties2Tab* p) {
-        return ckh(((hz*)((byte*)p + 32))).IsSaveToolSettingsEnabled();
+        return GetTabViewModel((TabViewModelRoot*)((byte*)p + 32)).IsSaveToolSettingsEnabled();
     }
 
     internal static unsafe CWnd* TabGetView(CProperties2Tab* p) {
@@ -775,17 +775,17 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void ItemButtonFreeToggle(CProperties2ItemButton* p) {
-        cko((ie*)((byte*)p - 8));
+        FreeToggleViewModelRoot((ToggleViewModelRoot*)((byte*)p - 8));
     }
 
     internal static unsafe void ItemButtonSetCheck(CProperties2ItemButton* p, int nCheck) {
-        libProperties2.ToggleViewModel toggle = ckn((ie*)((byte*)p - 8));
+        libProperties2.ToggleViewModel toggle = GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8));
         byte isChecked = (byte)((nCheck == 1) ? 1 : 0);
         toggle.IsChecked = isChecked != 0;
     }
 
     internal static unsafe int ItemButtonGetCheck(CProperties2ItemButton* p) {
-        bool isChecked = ckn((ie*)((byte*)p - 8)).IsChecked;
+        bool isChecked = GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8)).IsChecked;
         int result;
         if (!(isChecked)) {
             result = 0;
@@ -811,7 +811,7 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)ckn((ie*)((byte*)p - 8))).Show(show);
+        GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8)).Show(show);
         return 1;
     }
 
@@ -830,53 +830,53 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ckk(((iu*)((byte*)p - 8))).ShowScaleFitOptions(show);
+        GetImageFillPickerViewModel((ImageFillPickerViewModelRoot*)((byte*)p - 8)).ShowScaleFitOptions(show);
         return 1;
     }
 
     internal static unsafe void ScaleFitOptionSetScaleToFit(CProperties2ImgFillScaleFitOption* p, [MarshalAs(UnmanagedType.U1)] bool bScaleToFit) {
-        var picker = ((iu*)((byte*)p + 8));
-        ckk(picker).ScaleImageToFit = bScaleToFit;
+        var picker = (ImageFillPickerViewModelRoot*)((byte*)p + 8);
+        GetImageFillPickerViewModel(picker).ScaleImageToFit = bScaleToFit;
         byte keepSize = (byte)(((!(bScaleToFit)) ? 1 : 0));
-        ckk(picker).KeepImageSize = keepSize != 0;
+        GetImageFillPickerViewModel(picker).KeepImageSize = keepSize != 0;
     }
 
     internal static unsafe void ComboBoxResetContent(CProperties2ComboBox* p) {
-        cjy((ig*)((byte*)p + 4)).ResetContent();
+        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).ResetContent();
     }
 
     internal static unsafe int ComboBoxAddString(CProperties2ComboBox* p, char* lpszString) {
-        cjy((ig*)((byte*)p + 4)).AddString(new string(lpszString));
+        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).AddString(new string(lpszString));
         return 0;
     }
 
     internal static unsafe int ComboBoxGetCurSel(CProperties2ComboBox* p) {
         int result = -1;
-        var comboBox = ((ig*)((byte*)p + 4));
-        if (cjz(comboBox) != null) {
-            result = cjy(comboBox).GetCurrentSelection();
+        var comboBox = (ComboBoxViewModelRoot*)((byte*)p + 4);
+        if (GetComboBoxTarget(comboBox) != null) {
+            result = GetComboBoxViewModel(comboBox).GetCurrentSelection();
         }
         return result;
     }
 
     internal static unsafe int ComboBoxSetCurSel(CProperties2ComboBox* p, int nSelect) {
-        var comboBox = ((ig*)((byte*)p + 4));
-        if (cjz(comboBox) != null) {
-            cjy(comboBox).SetCurrentSelection(nSelect);
+        var comboBox = (ComboBoxViewModelRoot*)((byte*)p + 4);
+        if (GetComboBoxTarget(comboBox) != null) {
+            GetComboBoxViewModel(comboBox).SetCurrentSelection(nSelect);
         }
         return nSelect;
     }
 
     internal static unsafe int ComboBoxGetCount(CProperties2ComboBox* p) {
-        return cjy((ig*)((byte*)p + 4)).GetCount();
+        return GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).GetCount();
     }
 
     internal static unsafe int ComboBoxSelectString(CProperties2ComboBox* p, int nStartAfter, char* lpszString) {
-        return cjy((ig*)((byte*)p + 4)).SelectString(new string(lpszString));
+        return GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).SelectString(new string(lpszString));
     }
 
     internal static unsafe int ComboBoxFindStringExact(CProperties2ComboBox* p, int nIndexStart, char* lpszFind) {
-        return cjy((ig*)((byte*)p + 4)).Values.IndexOf(new string(lpszFind));
+        return GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).Values.IndexOf(new string(lpszFind));
     }
 
     internal static unsafe int ComboBoxShowWindow(CProperties2ComboBox* p, int nCmdShow) {
@@ -894,20 +894,20 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cjy((ig*)((byte*)p + 4))).Show(show);
+        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).Show(show);
         return 1;
     }
 
     internal static unsafe int ComboBoxEnableWindow(CProperties2ComboBox* p, int bEnable) {
-        var comboBox = ((ig*)((byte*)p + 4));
-        if (cjz(comboBox) != null) {
-            cjy(comboBox).IsEnabled = ((bEnable == 0) ? 0 : 1) != 0;
+        var comboBox = (ComboBoxViewModelRoot*)((byte*)p + 4);
+        if (GetComboBoxTarget(comboBox) != null) {
+            GetComboBoxViewModel(comboBox).IsEnabled = ((bEnable == 0) ? 0 : 1) != 0;
         }
         return bEnable;
     }
 
     internal static unsafe void ComboBoxSetNewItem(CProperties2ComboBox* p, char* lpszString) {
-        cjy((ig*)((byte*)p + 4)).SetNewItem(new string(lpszString));
+        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).SetNewItem(new string(lpszString));
     }
 
     internal static unsafe ulong chg(CProperties2TabGroup* p) {
@@ -934,11 +934,11 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe float GraphSpinButtonGetNumber(CProperties2GraphSpinButton* p) {
-        return cjr(((ik*)((byte*)p + 8))).Number;
+        return GetGraphSpinButtonViewModel((GraphSpinButtonViewModelRoot*)((byte*)p + 8)).Number;
     }
 
     internal static unsafe void GraphSpinButtonSetNumber(CProperties2GraphSpinButton* p, float fValue) {
-        cjr(((ik*)((byte*)p + 8))).Number = fValue;
+        GetGraphSpinButtonViewModel((GraphSpinButtonViewModelRoot*)((byte*)p + 8)).Number = fValue;
     }
 
     internal static unsafe int GraphSpinButtonShowWindow(CProperties2GraphSpinButton* p, int nCmdShow) {
@@ -956,7 +956,7 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cjr((ik*)((byte*)p + 8))).Show(show);
+        GetGraphSpinButtonViewModel((GraphSpinButtonViewModelRoot*)((byte*)p + 8)).Show(show);
         return 1;
     }
 
@@ -975,12 +975,12 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cjo((il*)((byte*)p + 4))).Show(show);
+        GetCustomEditViewModel((CustomEditViewModelRoot*)((byte*)p + 4)).Show(show);
         return 1;
     }
 
     internal static unsafe void CustomEditSetWindowText(CProperties2CustomEdit* p, char* lpszString) {
-        cjo((il*)((byte*)p + 4)).Text = new string(lpszString);
+        GetCustomEditViewModel((CustomEditViewModelRoot*)((byte*)p + 4)).Text = new string(lpszString);
     }
 
     internal static unsafe ulong cid(CProperties2TabGroupElement* p) {
@@ -1006,7 +1006,7 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cji((io*)((byte*)p + 4))).Show(show);
+        GetTransparencyDraggerViewModel((TransparencyDraggerViewModelRoot*)((byte*)p + 4)).Show(show);
         return 1;
     }
 
@@ -1025,7 +1025,7 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cjf((ip*)((byte*)p + 4))).Show(show);
+        GetThicknessSelectorViewModel((ThicknessSelectorViewModelRoot*)((byte*)p + 4)).Show(show);
         return 1;
     }
 
@@ -1044,7 +1044,7 @@ internal unsafe partial class Module1 {
             }
         }
         bool show = isVisible;
-        ((libProperties2.ElementViewModelBase)cjd((ir*)((byte*)p + 4))).Show(show);
+        GetParagraphButtonsViewModel((ParagraphButtonsViewModelRoot*)((byte*)p + 4)).Show(show);
         return 1;
     }
 }
