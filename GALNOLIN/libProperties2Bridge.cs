@@ -779,9 +779,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static unsafe void ItemButtonSetCheck(CProperties2ItemButton* p, int nCheck) {
-        libProperties2.ToggleViewModel toggle = GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8));
-        byte isChecked = (byte)((nCheck == 1) ? 1 : 0);
-        toggle.IsChecked = isChecked != 0;
+        GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8)).IsChecked = nCheck == 1;
     }
 
     internal static unsafe int ItemButtonGetCheck(CProperties2ItemButton* p) {
@@ -810,8 +808,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8)).Show(show);
+        GetToggleViewModel((ToggleViewModelRoot*)((byte*)p - 8)).Show(isVisible);
         return 1;
     }
 
@@ -829,16 +826,14 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetImageFillPickerViewModel((ImageFillPickerViewModelRoot*)((byte*)p - 8)).ShowScaleFitOptions(show);
+        GetImageFillPickerViewModel((ImageFillPickerViewModelRoot*)((byte*)p - 8)).ShowScaleFitOptions(isVisible);
         return 1;
     }
 
     internal static unsafe void ScaleFitOptionSetScaleToFit(CProperties2ImgFillScaleFitOption* p, [MarshalAs(UnmanagedType.U1)] bool bScaleToFit) {
         var picker = (ImageFillPickerViewModelRoot*)((byte*)p + 8);
         GetImageFillPickerViewModel(picker).ScaleImageToFit = bScaleToFit;
-        byte keepSize = (byte)(((!(bScaleToFit)) ? 1 : 0));
-        GetImageFillPickerViewModel(picker).KeepImageSize = keepSize != 0;
+        GetImageFillPickerViewModel(picker).KeepImageSize = !bScaleToFit;
     }
 
     internal static unsafe void ComboBoxResetContent(CProperties2ComboBox* p) {
@@ -893,15 +888,14 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).Show(show);
+        GetComboBoxViewModel((ComboBoxViewModelRoot*)((byte*)p + 4)).Show(isVisible);
         return 1;
     }
 
     internal static unsafe int ComboBoxEnableWindow(CProperties2ComboBox* p, int bEnable) {
         var comboBox = (ComboBoxViewModelRoot*)((byte*)p + 4);
         if (GetComboBoxTarget(comboBox) != null) {
-            GetComboBoxViewModel(comboBox).IsEnabled = ((bEnable == 0) ? 0 : 1) != 0;
+            GetComboBoxViewModel(comboBox).IsEnabled = bEnable != 0;
         }
         return bEnable;
     }
@@ -955,8 +949,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetGraphSpinButtonViewModel((GraphSpinButtonViewModelRoot*)((byte*)p + 8)).Show(show);
+        GetGraphSpinButtonViewModel((GraphSpinButtonViewModelRoot*)((byte*)p + 8)).Show(isVisible);
         return 1;
     }
 
@@ -974,8 +967,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetCustomEditViewModel((CustomEditViewModelRoot*)((byte*)p + 4)).Show(show);
+        GetCustomEditViewModel((CustomEditViewModelRoot*)((byte*)p + 4)).Show(isVisible);
         return 1;
     }
 
@@ -1005,8 +997,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetTransparencyDraggerViewModel((TransparencyDraggerViewModelRoot*)((byte*)p + 4)).Show(show);
+        GetTransparencyDraggerViewModel((TransparencyDraggerViewModelRoot*)((byte*)p + 4)).Show(isVisible);
         return 1;
     }
 
@@ -1024,8 +1015,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetThicknessSelectorViewModel((ThicknessSelectorViewModelRoot*)((byte*)p + 4)).Show(show);
+        GetThicknessSelectorViewModel((ThicknessSelectorViewModelRoot*)((byte*)p + 4)).Show(isVisible);
         return 1;
     }
 
@@ -1043,8 +1033,7 @@ internal unsafe partial class Module1 {
                 break;
             }
         }
-        bool show = isVisible;
-        GetParagraphButtonsViewModel((ParagraphButtonsViewModelRoot*)((byte*)p + 4)).Show(show);
+        GetParagraphButtonsViewModel((ParagraphButtonsViewModelRoot*)((byte*)p + 4)).Show(isVisible);
         return 1;
     }
 }
