@@ -5,18 +5,18 @@ using System.Runtime.InteropServices;
 // the vector and array adds. The resource loading, CRT formatting and shared_ptr code that no bridge function
 // runs, and the exit handlers of statics, are declared only.
 internal unsafe partial class Module1 {
-    internal static float adx;
-    internal static float adz;
-    internal static float aeb;
-    internal static double aed;
-    internal static double aef;
-    internal static double aeh;
-    internal static float apw;
-    internal static float apy;
-    internal static float aqa;
-    internal static double aqc;
-    internal static double aqe;
-    internal static double aqg;
+    internal static float HalfPiSingleE;
+    internal static float TwoPiSingleE;
+    internal static float PiSingleE;
+    internal static double HalfPiValueE;
+    internal static double TwoPiValueE;
+    internal static double PiValueE;
+    internal static float HalfPiSingleF;
+    internal static float TwoPiSingleF;
+    internal static float PiSingleF;
+    internal static double HalfPiValueF;
+    internal static double TwoPiValueF;
+    internal static double PiValueF;
 
     internal static unsafe libProperties2.ElementViewModelBase GetParagraphButtonsViewModel(ParagraphButtonsViewModelRoot* p) {
         return (libProperties2.ElementViewModelBase)GCHandle.FromIntPtr(new IntPtr(*(int*)p)).Target;

@@ -193,28 +193,28 @@ internal unsafe partial class Module1 {
         _atexit_m(&buj);
     }
 
-    internal static void buk() {
-        aeh = System.Math.Acos(-1);
+    internal static void InitPiConstantE() {
+        PiValueE = Math.Acos(-1);
     }
 
-    internal static void bul() {
-        aef = aeh * 2;
+    internal static void InitTwoPiConstantE() {
+        TwoPiValueE = PiValueE * 2;
     }
 
-    internal static void bum() {
-        aed = aeh * 0.5;
+    internal static void InitHalfPiConstantE() {
+        HalfPiValueE = PiValueE * 0.5;
     }
 
-    internal static void bun() {
-        aeb = (float)aeh;
+    internal static void InitPiSingleE() {
+        PiSingleE = (float)PiValueE;
     }
 
-    internal static void buo() {
-        adz = (float)aef;
+    internal static void InitTwoPiSingleE() {
+        TwoPiSingleE = (float)TwoPiValueE;
     }
 
-    internal static void bup() {
-        adx = (float)aed;
+    internal static void InitHalfPiSingleE() {
+        HalfPiSingleE = (float)HalfPiValueE;
     }
 
     internal static unsafe void bvb(CFontInfo* p) {
@@ -682,28 +682,28 @@ internal unsafe partial class Module1 {
         _atexit_m(&cds);
     }
 
-    internal static void cdt() {
-        aqg = System.Math.Acos(-1);
+    internal static void InitPiConstantF() {
+        PiValueF = Math.Acos(-1);
     }
 
-    internal static void cdu() {
-        aqe = aqg * 2;
+    internal static void InitTwoPiConstantF() {
+        TwoPiValueF = PiValueF * 2;
     }
 
-    internal static void cdv() {
-        aqc = aqg * 0.5;
+    internal static void InitHalfPiConstantF() {
+        HalfPiValueF = PiValueF * 0.5;
     }
 
-    internal static void cdw() {
-        aqa = (float)(aqg);
+    internal static void InitPiSingleF() {
+        PiSingleF = (float)PiValueF;
     }
 
-    internal static void cdx() {
-        apy = (float)(aqe);
+    internal static void InitTwoPiSingleF() {
+        TwoPiSingleF = (float)TwoPiValueF;
     }
 
-    internal static void cdy() {
-        apw = (float)(aqc);
+    internal static void InitHalfPiSingleF() {
+        HalfPiSingleF = (float)HalfPiValueF;
     }
 
     internal static unsafe void ceb() {
