@@ -64,7 +64,7 @@ internal unsafe partial class Module1 {
     }
 
     // vector::push_back of an 8-byte item; grows by half its capacity.
-    internal static unsafe void ckd(std.ib* p, std.ia* pItem) {
+    internal static unsafe void VectorPushBack(std.TabGroupVector* p, std.TabGroupItem* pItem) {
         long item = *(long*)pItem;
         long* last = (long*)(((int*)p)[1]);
         if (last == (long*)(((int*)p)[2])) {
@@ -88,7 +88,7 @@ internal unsafe partial class Module1 {
     }
 
     // CAtlArray::Add of an 8-byte item: the buffer grows by the grow-by count, or else by half its capacity.
-    internal static unsafe uint cls(ATL.ic* p, std.ia* element) {
+    internal static unsafe uint AtlArrayAdd(ATL.TabGroupArray* p, std.TabGroupItem* element) {
         long item = *(long*)element;
         uint count = ((uint*)p)[1];
         uint capacity = ((uint*)p)[2];
@@ -115,8 +115,8 @@ internal unsafe partial class Module1 {
         return count;
     }
 
-    internal static unsafe uint clr(ATL.ij* p, std.ii* element) {
-        return cls((ATL.ic*)p, (std.ia*)element);
+    internal static unsafe uint AtlArrayAdd(ATL.TabGroupElementArray* p, std.TabGroupElementItem* element) {
+        return AtlArrayAdd((ATL.TabGroupArray*)p, (std.TabGroupItem*)element);
     }
 
     // char_buffer's delete[].

@@ -206,13 +206,13 @@ namespace ATL {
     /// <summary>CAtlArray of the tab's groups: data, size, capacity, grow-by.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 16)]
     [NativeCppClass]
-    internal struct ic {
+    internal struct TabGroupArray {
     }
 
     /// <summary>CAtlArray of a group's elements: data, size, capacity, grow-by.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 16)]
     [NativeCppClass]
-    internal struct ij {
+    internal struct TabGroupElementArray {
     }
 }
 
@@ -298,19 +298,19 @@ namespace std {
     /// <summary>An 8-byte item of the tab's group vector.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     [NativeCppClass]
-    internal struct ia {
+    internal struct TabGroupItem {
     }
 
-    /// <summary>vector of ia: first, last, end.</summary>
+    /// <summary>vector of TabGroupItem: first, last, end.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     [NativeCppClass]
-    internal struct ib {
+    internal struct TabGroupVector {
     }
 
     /// <summary>An 8-byte item of a group's element vector.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     [NativeCppClass]
-    internal struct ii {
+    internal struct TabGroupElementItem {
     }
 }
 

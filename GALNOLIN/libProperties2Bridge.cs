@@ -733,17 +733,17 @@ internal unsafe partial class Module1 {
         return null;
     }
 
-    internal static unsafe void TabAddGroup(CProperties2Tab* p, std.ia* pItem) {
-        ckd(((std.ib*)((byte*)p + 20)), pItem);
+    internal static unsafe void TabAddGroup(CProperties2Tab* p, std.TabGroupItem* pItem) {
+        VectorPushBack((std.TabGroupVector*)((byte*)p + 20), pItem);
     }
 
-    internal static unsafe void TabGetGroups(CProperties2Tab* p, ATL.ic* groups) {
-        var item = ((std.ia*)(((int*)((byte*)p + 20))[0]));
-        var end = ((std.ia*)(((int*)((byte*)p + 20))[1]));
+    internal static unsafe void TabGetGroups(CProperties2Tab* p, ATL.TabGroupArray* groups) {
+        var item = (std.TabGroupItem*)((int*)((byte*)p + 20))[0];
+        var end = (std.TabGroupItem*)((int*)((byte*)p + 20))[1];
         if (item != end) {
             do {
-                cls(groups, item);
-                item = ((std.ia*)((byte*)item + 8));
+                AtlArrayAdd(groups, item);
+                item = (std.TabGroupItem*)((byte*)item + 8);
             } while (item != end);
         }
     }
@@ -912,13 +912,13 @@ internal unsafe partial class Module1 {
         return (ulong)((long*)((byte*)p + 16))[0];
     }
 
-    internal static unsafe void TabGroupGetElements(CProperties2TabGroup* p, ATL.ij* elements) {
-        var element = ((std.ii*)(((int*)((byte*)p + 24))[0]));
-        var end = ((std.ii*)(((int*)((byte*)p + 24))[1]));
+    internal static unsafe void TabGroupGetElements(CProperties2TabGroup* p, ATL.TabGroupElementArray* elements) {
+        var element = (std.TabGroupElementItem*)((int*)((byte*)p + 24))[0];
+        var end = (std.TabGroupElementItem*)((int*)((byte*)p + 24))[1];
         if (element != end) {
             do {
-                clr(elements, element);
-                element = ((std.ii*)((byte*)element + 8));
+                AtlArrayAdd(elements, element);
+                element = (std.TabGroupElementItem*)((byte*)element + 8);
             } while (element != end);
         }
     }

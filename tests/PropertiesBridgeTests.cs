@@ -165,10 +165,10 @@ namespace GALNOLIN.Tests {
 
             long item;
             for (item = 1; item <= 6; item++) {
-                Module1.TabAddGroup(tab, (std.ia*)&item);
+                Module1.TabAddGroup(tab, (std.TabGroupItem*)&item);
             }
             int* groups = (int*)Module1.calloc(4u, 4u);
-            Module1.TabGetGroups(tab, (ATL.ic*)groups);
+            Module1.TabGetGroups(tab, (ATL.TabGroupArray*)groups);
             Assert.Equal(6, groups[1]);
             Assert.True(groups[2] >= 6);
             for (int i = 0; i < 6; i++) {
@@ -200,7 +200,7 @@ namespace GALNOLIN.Tests {
             Assert.Equal(0x1122334455UL, Module1.chg(g));
             Assert.Equal(ulong.MaxValue - 1, Module1.chi(g));
             int* array = (int*)Module1.calloc(4u, 4u);
-            Module1.TabGroupGetElements(g, (ATL.ij*)array);
+            Module1.TabGroupGetElements(g, (ATL.TabGroupElementArray*)array);
             Assert.Equal(3, array[1]);
             Assert.Equal(new long[] { 7, 8, 9 }, new[] { ((long*)array[0])[0], ((long*)array[0])[1], ((long*)array[0])[2] });
 
