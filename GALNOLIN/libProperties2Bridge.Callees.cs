@@ -100,7 +100,7 @@ internal unsafe partial class Module1 {
             uint allocation = Math.Max(count + 1, capacity + growBy);
             long* data = (long*)calloc(allocation, 8u);
             if (data == null) {
-                bqk(-2147024882);
+                AtlThrowImpl(-2147024882);
             }
             long* old = (long*)(((int*)p)[0]);
             if (old != null) {
@@ -124,23 +124,23 @@ internal unsafe partial class Module1 {
         DeleteArray((void*)(uint)p);
     }
 
-    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* bql(HINSTANCE__* hInstance, HRSRC__* hResource, uint id) {
+    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* _AtlGetStringResourceImage(HINSTANCE__* hInstance, HRSRC__* hResource, uint id) {
         return null;
     }
 
-    internal static unsafe HINSTANCE__* bqn(uint id, ushort langId) {
+    internal static unsafe HINSTANCE__* AtlFindStringResourceInstance(uint id, ushort langId) {
         return null;
     }
 
     internal static unsafe void bxp(std.ch* p) { }
     internal static unsafe void bxq(std.ck* p) { }
     internal static void byh() { }
-    internal static unsafe void byn(ATL.bu* p, HINSTANCE__* hInstance, uint id) { }
-    internal static unsafe void byo(ATL.bj* p, HINSTANCE__* hInstance, uint id) { }
-    internal static unsafe void byr(ATL.bd* p, int nLength) { }
-    internal static unsafe void bys(ATL.bd* p, int nLength) { }
-    internal static unsafe void byw(ATL.da* p, int nLength) { }
-    internal static unsafe void byx(ATL.da* p, int nLength) { }
+    internal static unsafe void LoadString(ATL.bu* p, HINSTANCE__* hInstance, uint id) { }
+    internal static unsafe void LoadString(ATL.bj* p, HINSTANCE__* hInstance, uint id) { }
+    internal static unsafe void Reallocate(ATL.CStringW* p, int nLength) { }
+    internal static unsafe void Fork(ATL.CStringW* p, int nLength) { }
+    internal static unsafe void Reallocate(ATL.CStringA* p, int nLength) { }
+    internal static unsafe void Fork(ATL.CStringA* p, int nLength) { }
     internal static unsafe void cap(std.cf* p, CLongProp* _Px, std.at tag) { }
     internal static unsafe void caq(std.cf* p, CFontInfoProp* _Px, std.at tag) { }
     internal static unsafe void car(std.ce* p, CFontInfo* _Px, std.at tag) { }

@@ -184,7 +184,7 @@ namespace ATL {
     /// <summary>CStringT of wchar_t: the characters' address (CStringData at -16).</summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
-    internal struct bd {
+    internal struct CStringW {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -200,7 +200,7 @@ namespace ATL {
     /// <summary>CStringT of char.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
-    internal struct da {
+    internal struct CStringA {
     }
 
     /// <summary>CAtlArray of the tab's groups: data, size, capacity, grow-by.</summary>

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Timers;
 
 internal unsafe partial class Module1 {
-    internal static unsafe int bqj(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
+    internal static unsafe int memmove_s(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
         if (_SourceSize == 0) {
             return 0;
         }
@@ -26,22 +26,22 @@ internal unsafe partial class Module1 {
         return 0;
     }
 
-    internal static void bqk(int hr) {
+    internal static void AtlThrowImpl(int hr) {
         if (hr == -2147024882) {
             AfxThrowMemoryException();
         }
         AfxThrowOleException(hr);
     }
 
-    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* bqm(HINSTANCE__* hInstance, uint id) {
+    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* AtlGetStringResourceImage(HINSTANCE__* hInstance, uint id) {
         HRSRC__* resource = FindResourceW(hInstance, (ushort)((id >> 4) + 1), (ushort)6);
         if (resource == null) {
             return null;
         }
-        return bql(hInstance, resource, id);
+        return _AtlGetStringResourceImage(hInstance, resource, id);
     }
 
-    internal static unsafe ATL.CNilStringData* brx(ATL.CNilStringData* p) {
+    internal static unsafe ATL.CNilStringData* ConstructNilStringData(ATL.CNilStringData* p) {
         ((int*)p)[0] = 0;
         ((int*)p)[3] = 2;
         ((int*)p)[1] = 0;
@@ -51,7 +51,7 @@ internal unsafe partial class Module1 {
         return p;
     }
 
-    internal static unsafe int bry(char* pszFormat, sbyte* args) {
+    internal static unsafe int GetFormattedLength(char* pszFormat, sbyte* args) {
         ulong options = *(ulong*)__local_stdio_printf_options() | (ulong)6;
         int result = __stdio_common_vswprintf(options, null, 0, pszFormat, null, args);
         if (result >= 0) {
@@ -60,7 +60,7 @@ internal unsafe partial class Module1 {
         return -1;
     }
 
-    internal static unsafe void brz(char* pszDest, int nDestLength, char* pszSrc, int nSrcLength) {
+    internal static unsafe void ConvertToBaseType(char* pszDest, int nDestLength, char* pszSrc, int nSrcLength) {
         if (nSrcLength == -1) {
             int length;
             if (pszSrc == null) {
@@ -289,7 +289,7 @@ internal unsafe partial class Module1 {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
-    internal static unsafe char* bxn(ATL.bd* p) {
+    internal static unsafe char* GetString(ATL.CStringW* p) {
         return (char*)(((int*)p)[0]);
     }
 
@@ -322,13 +322,13 @@ internal unsafe partial class Module1 {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bxy(ATL.bu* p, void* pv) {
+    internal static unsafe bool CheckImplicitLoad(ATL.bu* p, void* pv) {
         bool result = false;
         if ((pv != null) && ((nint)pv & -65536) == 0) {
             uint resourceId = (ushort)(nint)pv;
-            HINSTANCE__* module = bqn(resourceId, 0);
+            HINSTANCE__* module = AtlFindStringResourceInstance(resourceId, 0);
             if (module != null) {
-                byn(p, module, resourceId);
+                LoadString(p, module, resourceId);
             }
             result = true;
         }
@@ -336,35 +336,35 @@ internal unsafe partial class Module1 {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bxz(ATL.bj* p, void* pv) {
+    internal static unsafe bool CheckImplicitLoad(ATL.bj* p, void* pv) {
         bool result = false;
         if ((pv != null) && ((nint)pv & -65536) == 0) {
             uint resourceId = (ushort)(nint)pv;
-            HINSTANCE__* module = bqn(resourceId, 0);
+            HINSTANCE__* module = AtlFindStringResourceInstance(resourceId, 0);
             if (module != null) {
-                byo(p, module, resourceId);
+                LoadString(p, module, resourceId);
             }
             result = true;
         }
         return result;
     }
 
-    internal static unsafe void byb(ATL.da* p) {
+    internal static unsafe void byb(ATL.CStringA* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
-    internal static unsafe char* byd(ATL.bd* p, int nLength) {
+    internal static unsafe char* PrepareWrite(ATL.CStringW* p, int nLength) {
         if (nLength < 0) {
-            bqk(-2147024809);
+            AtlThrowImpl(-2147024809);
         }
         ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
         if ((1 - ((int*)data)[3] | ((int*)data)[2] - nLength) < 0) {
-            byl(p, nLength);
+            PrepareWrite2(p, nLength);
         }
         return (char*)(((int*)p)[0]);
     }
 
-    internal static unsafe void byf(ATL.bd* p) {
+    internal static unsafe void byf(ATL.CStringW* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
@@ -382,7 +382,7 @@ internal unsafe partial class Module1 {
         return (int*)(cas(bytes));
     }
 
-    internal static unsafe void byl(ATL.bd* p, int nLength) {
+    internal static unsafe void PrepareWrite2(ATL.CStringW* p, int nLength) {
         int newLength;
         int newSize;
         ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
@@ -395,7 +395,7 @@ internal unsafe partial class Module1 {
         }
         nLength = newLength;
         if (((int*)data)[3] > 1) {
-            bys(p, nLength);
+            Fork(p, nLength);
         }
         else {
             int allocLength = ((int*)data)[2];
@@ -414,31 +414,31 @@ internal unsafe partial class Module1 {
                     newSize = nLength;
                 }
                 size = newSize;
-                byr(p, size);
+                Reallocate(p, size);
             }
         }
     }
 
     internal static void byp() {
-        bqk(-2147024882);
+        AtlThrowImpl(-2147024882);
     }
 
     internal static void byt() {
-        bqk(-2147024882);
+        AtlThrowImpl(-2147024882);
     }
 
-    internal static unsafe sbyte* byu(ATL.da* p, int nLength) {
+    internal static unsafe sbyte* PrepareWrite(ATL.CStringA* p, int nLength) {
         if (nLength < 0) {
-            bqk(-2147024809);
+            AtlThrowImpl(-2147024809);
         }
         ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
         if ((1 - ((int*)data)[3] | ((int*)data)[2] - nLength) < 0) {
-            byv(p, nLength);
+            PrepareWrite2(p, nLength);
         }
         return (sbyte*)(((int*)p)[0]);
     }
 
-    internal static unsafe void byv(ATL.da* p, int nLength) {
+    internal static unsafe void PrepareWrite2(ATL.CStringA* p, int nLength) {
         int newLength;
         int newSize;
         ATL.CStringData* data = (ATL.CStringData*)(((int*)p)[0] - 16);
@@ -451,7 +451,7 @@ internal unsafe partial class Module1 {
         }
         nLength = newLength;
         if (((int*)data)[3] > 1) {
-            byx(p, nLength);
+            Fork(p, nLength);
         }
         else {
             int allocLength = ((int*)data)[2];
@@ -470,7 +470,7 @@ internal unsafe partial class Module1 {
                     newSize = nLength;
                 }
                 size = newSize;
-                byw(p, size);
+                Reallocate(p, size);
             }
         }
     }
@@ -595,7 +595,7 @@ internal unsafe partial class Module1 {
         return null;
     }
 
-    internal static unsafe int cck(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
+    internal static unsafe int MoveMemoryChecked(void* _Destination, uint _DestinationSize, void* _Source, uint _SourceSize) {
         if (_SourceSize == 0) {
             return 0;
         }
