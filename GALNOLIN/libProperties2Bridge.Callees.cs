@@ -120,7 +120,7 @@ internal unsafe partial class Module1 {
     }
 
     // char_buffer's delete[].
-    internal static unsafe void drk(int p) {
+    internal static unsafe void DeleteArray(int p) {
         DeleteArray((void*)(uint)p);
     }
 

@@ -318,7 +318,7 @@ namespace boost {
     /// <summary>shared_ptr: pointer, count block at 4.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     [NativeCppClass]
-    internal struct cd {
+    internal struct shared_ptr {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -348,7 +348,7 @@ namespace msclr.interop.details {
     /// <summary>A char buffer: its array's address.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
-    internal struct cg {
+    internal struct char_buffer {
     }
 }
 

@@ -117,7 +117,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void bsm(std._Ref_count_base* p) {
     }
 
-    internal static unsafe void bta(boost.detail.shared_count* p) {
+    internal static unsafe void DestroySharedCount(boost.detail.shared_count* p) {
         uint counter = (uint)(((int*)p)[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
@@ -217,7 +217,7 @@ internal unsafe partial class Module1 {
         HalfPiSingleE = (float)HalfPiValueE;
     }
 
-    internal static unsafe void bvb(CFontInfo* p) {
+    internal static unsafe void DestroyFontInfo(CFontInfo* p) {
         ReleaseStringData(((int*)((byte*)p + 24))[0] - 16);
     }
 
@@ -237,29 +237,29 @@ internal unsafe partial class Module1 {
         _atexit_m(&bwa);
     }
 
-    internal static unsafe void bww(boost.cd* p) {
+    internal static unsafe void DestroySharedPtr(boost.shared_ptr* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
         }
     }
 
-    internal static unsafe void bwz(std.ce* p) {
+    internal static unsafe void DestroySharedPtr(std.ce* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
         }
     }
 
-    internal static unsafe void bxa(std.cf* p) {
+    internal static unsafe void DestroySharedPtr(std.cf* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
         }
     }
 
-    internal static unsafe void bxb(msclr.interop.details.cg* p) {
-        drk(((int*)p)[0]);
+    internal static unsafe void DestroyCharBuffer(msclr.interop.details.char_buffer* p) {
+        DeleteArray(((int*)p)[0]);
     }
 
     internal static unsafe void bxc(std.ch* p) {
@@ -281,11 +281,11 @@ internal unsafe partial class Module1 {
     internal static unsafe void bxg(platform.data_types.an* p) {
     }
 
-    internal static unsafe void bxj(ATL.bu* p) {
+    internal static unsafe void DestroyString(ATL.bu* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
-    internal static unsafe void bxk(ATL.bj* p) {
+    internal static unsafe void DestroyString(ATL.bj* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
@@ -349,7 +349,7 @@ internal unsafe partial class Module1 {
         return result;
     }
 
-    internal static unsafe void byb(ATL.CStringA* p) {
+    internal static unsafe void DestroyString(ATL.CStringA* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
@@ -364,7 +364,7 @@ internal unsafe partial class Module1 {
         return (char*)(((int*)p)[0]);
     }
 
-    internal static unsafe void byf(ATL.CStringW* p) {
+    internal static unsafe void DestroyString(ATL.CStringW* p) {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
@@ -546,7 +546,7 @@ internal unsafe partial class Module1 {
         return aligned;
     }
 
-    internal static unsafe void* cat(CFontInfo* p, uint flags) {
+    internal static unsafe void* DeleteFontInfo(CFontInfo* p, uint flags) {
         ReleaseStringData(((int*)((byte*)p + 24))[0] - 16);
         if ((flags & 1) != 0) {
             delete(p, 112u);
