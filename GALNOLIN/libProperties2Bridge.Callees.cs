@@ -134,7 +134,7 @@ internal unsafe partial class Module1 {
 
     internal static unsafe void bxp(std.ch* p) { }
     internal static unsafe void bxq(std.ck* p) { }
-    internal static void byh() { }
+    internal static void _Xlength() { }
     internal static unsafe void LoadString(ATL.bu* p, HINSTANCE__* hInstance, uint id) { }
     internal static unsafe void LoadString(ATL.bj* p, HINSTANCE__* hInstance, uint id) { }
     internal static unsafe void Reallocate(ATL.CStringW* p, int nLength) { }

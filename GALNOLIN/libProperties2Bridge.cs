@@ -297,7 +297,7 @@ internal unsafe partial class Module1 {
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bxr(std.ck* p, uint _Newcapacity) {
+    internal static unsafe bool _Buy(std.ck* p, uint _Newcapacity) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         ((int*)p)[2] = 0;
@@ -305,9 +305,9 @@ internal unsafe partial class Module1 {
             return false;
         }
         if (_Newcapacity > 1073741823) {
-            byh();
+            _Xlength();
         }
-        int* storage = byi((std.df*)p, _Newcapacity);
+        int* storage = AllocateIntBuffer((std.df*)p, _Newcapacity);
         ((int*)p)[0] = (int)(storage);
         ((int*)p)[1] = (int)(storage);
         ((int*)p)[2] = (int)(storage + _Newcapacity);
@@ -368,7 +368,7 @@ internal unsafe partial class Module1 {
         ReleaseStringData(((int*)p)[0] - 16);
     }
 
-    internal static unsafe int* byi(std.df* p, uint _Count) {
+    internal static unsafe int* AllocateIntBuffer(std.df* p, uint _Count) {
         uint bytes = _Count << 2;
         if (1073741823 < _Count) {
             bytes = uint.MaxValue;
@@ -379,7 +379,7 @@ internal unsafe partial class Module1 {
             }
             return (int*)@new(bytes);
         }
-        return (int*)(cas(bytes));
+        return (int*)_Allocate_manually_vector_aligned(bytes);
     }
 
     internal static unsafe void PrepareWrite2(ATL.CStringW* p, int nLength) {
@@ -531,7 +531,7 @@ internal unsafe partial class Module1 {
         return p;
     }
 
-    internal static unsafe void* cas(uint _Bytes) {
+    internal static unsafe void* _Allocate_manually_vector_aligned(uint _Bytes) {
         uint size = _Bytes + 35;
         if (size <= _Bytes) {
             size = uint.MaxValue;
