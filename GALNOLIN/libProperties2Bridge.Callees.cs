@@ -141,13 +141,13 @@ internal unsafe partial class Module1 {
     internal static unsafe void Fork(ATL.CStringW* p, int nLength) { }
     internal static unsafe void Reallocate(ATL.CStringA* p, int nLength) { }
     internal static unsafe void Fork(ATL.CStringA* p, int nLength) { }
-    internal static unsafe void cap(std.cf* p, CLongProp* _Px, std.at tag) { }
-    internal static unsafe void caq(std.cf* p, CFontInfoProp* _Px, std.at tag) { }
-    internal static unsafe void car(std.ce* p, CFontInfo* _Px, std.at tag) { }
-    internal static unsafe void cbh(std.cf* p, CBrushProperties* _Px, std.at tag) { }
-    internal static unsafe void cbi(std.cf* p, CDashStyleProp* _Px, std.at tag) { }
-    internal static unsafe void cbj(std.cf* p, CLineCapProp* _Px, std.at tag) { }
-    internal static unsafe void cbk(std.cf* p, CColorProp* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CLongProp* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CFontInfoProp* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.FontInfoSharedPtr* p, CFontInfo* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CBrushProperties* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CDashStyleProp* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CLineCapProp* _Px, std.at tag) { }
+    internal static unsafe void _Setp(std.PropertySharedPtr* p, CColorProp* _Px, std.at tag) { }
 
     [DllImport("kernel32.dll")]
     internal static extern HRSRC__* FindResourceW(HINSTANCE__* hModule, ushort lpName, ushort lpType);

@@ -230,13 +230,13 @@ namespace std {
     /// <summary>shared_ptr of CFontInfo: pointer, count block.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     [NativeCppClass]
-    internal struct ce {
+    internal struct FontInfoSharedPtr {
     }
 
     /// <summary>shared_ptr of a property: pointer, count block.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     [NativeCppClass]
-    internal struct cf {
+    internal struct PropertySharedPtr {
     }
 
     [NativeCppClass]

@@ -244,14 +244,14 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static unsafe void DestroySharedPtr(std.ce* p) {
+    internal static unsafe void DestroySharedPtr(std.FontInfoSharedPtr* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
         }
     }
 
-    internal static unsafe void DestroySharedPtr(std.cf* p) {
+    internal static unsafe void DestroySharedPtr(std.PropertySharedPtr* p) {
         uint counter = (uint)(((int*)((byte*)p + 4))[0]);
         if (counter != 0) {
             ReleaseSharedCount(counter);
@@ -317,7 +317,7 @@ internal unsafe partial class Module1 {
     internal static unsafe void bxt(std.de._Bxty* p) {
     }
 
-    internal static unsafe uint bxv(std.ba* p) {
+    internal static unsafe uint max_size(std.ba* p) {
         return 2147483647;
     }
 
@@ -475,59 +475,59 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static unsafe std.cf* bze(std.cf* p, CLongProp* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CLongProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        cap(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.cf* bzg(std.cf* p, CFontInfoProp* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CFontInfoProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        caq(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.ce* bzh(std.ce* p, CFontInfo* _Px) {
+    internal static unsafe std.FontInfoSharedPtr* ConstructSharedPtr(std.FontInfoSharedPtr* p, CFontInfo* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        car(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.cf* cal(std.cf* p, CBrushProperties* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CBrushProperties* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        cbh(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.cf* cam(std.cf* p, CDashStyleProp* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CDashStyleProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        cbi(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.cf* can(std.cf* p, CLineCapProp* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CLineCapProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        cbj(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
-    internal static unsafe std.cf* cao(std.cf* p, CColorProp* _Px) {
+    internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CColorProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
         std.at tag = default(std.at);
-        cbk(p, _Px, tag);
+        _Setp(p, _Px, tag);
         return p;
     }
 
