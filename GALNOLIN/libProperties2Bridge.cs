@@ -17,7 +17,7 @@ internal unsafe partial class Module1 {
             _invalid_parameter_noinfo();
             return 22;
         }
-        if (_DestinationSize < (uint)(_SourceSize)) {
+        if (_DestinationSize < _SourceSize) {
             *_errno() = 34;
             _invalid_parameter_noinfo();
             return 34;
@@ -478,56 +478,49 @@ internal unsafe partial class Module1 {
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CLongProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CFontInfoProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.FontInfoSharedPtr* ConstructSharedPtr(std.FontInfoSharedPtr* p, CFontInfo* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CBrushProperties* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CDashStyleProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CLineCapProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
     internal static unsafe std.PropertySharedPtr* ConstructSharedPtr(std.PropertySharedPtr* p, CColorProp* _Px) {
         ((int*)p)[0] = 0;
         ((int*)p)[1] = 0;
-        std.at tag = default(std.at);
-        _Setp(p, _Px, tag);
+        _Setp(p, _Px, default(std.at));
         return p;
     }
 
@@ -609,7 +602,7 @@ internal unsafe partial class Module1 {
             _invalid_parameter_noinfo();
             return 22;
         }
-        if (_DestinationSize < (uint)(_SourceSize)) {
+        if (_DestinationSize < _SourceSize) {
             *_errno() = 34;
             _invalid_parameter_noinfo();
             return 34;
