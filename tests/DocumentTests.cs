@@ -60,6 +60,7 @@ namespace GALNOLIN.Tests
                 table.RowCount = 1;
                 table.ColumnCount = 2;
                 table.BorderColor = new Color(0, 0, 0, 255);
+                Assert.False(table.BorderColor.Equals("#000000")); // a colour equals nothing of another type
                 var cells = table.Cells;
                 cells.Add(new Cell { Column = 0, ColumnSpan = 1, RowSpan = 1, Width = 40, Text = "{\\rtf1 A}" });
                 var red = new Cell { Column = 1, ColumnSpan = 1, RowSpan = 1, FillStyle = FillStyle.Solid };

@@ -672,7 +672,7 @@ namespace galnolin.NBDocumentWrapper
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
-            return op_Equality(this, (Color) obj);
+            return op_Equality(this, obj as Color);
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
