@@ -181,7 +181,7 @@ namespace PPTImporter2
 
         private void AddPageScreenshotAsBackground()
         {
-            System.Drawing.Bitmap thumb = Slide.GetThumbnail(1, 1);
+            using System.Drawing.Bitmap thumb = Slide.GetThumbnail(1, 1);
 
             // Get the file extension.
             var extension = "png";

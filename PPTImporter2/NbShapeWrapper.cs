@@ -326,7 +326,10 @@ namespace PPTImporter2
         public static string SaveFile(NbPptPage slide, IPPImage data)
         {
             string filePath = slide.Document.GetTemporaryPath(".png", "galnolin");
-            data.SystemImage.Save(filePath, ImageFormat.Png);
+            using (System.Drawing.Image image = data.SystemImage)
+            {
+                image.Save(filePath, ImageFormat.Png);
+            }
             return filePath;
         }
 

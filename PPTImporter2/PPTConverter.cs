@@ -207,7 +207,7 @@ namespace PPTImporter2
                     {
                         string intermediateFile = ConvertInputToPPT(document, input);
                         ConvertPPTToNotebook(document, intermediateFile, nbFile, asImages);
-                        status.success = true;
+                        status.success = !abort;
                     }
                 }
                 catch (Exception)
@@ -242,7 +242,7 @@ namespace PPTImporter2
             {
                 ConvertPPTToNotebook(document, input, nbFile, true);
             }
-            status.success = true;
+            status.success = !abort;
         }
 
         /// <summary>

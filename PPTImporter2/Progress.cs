@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace PPTImporter2
@@ -30,13 +32,25 @@ namespace PPTImporter2
         private bool closed = false;
 
         /// <summary>
+        /// The native handle of the window's icon, made from the icon bitmap: destroyed with the window.
+        /// </summary>
+        private readonly IntPtr iconHandle;
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
+        /// <summary>
         /// Creates the window for an input file.
         /// </summary>
         /// <param name="input">The input file path.</param>
         public Progress(string input)
         {
             InitializeComponent();
-            Icon = Icon.FromHandle(Properties.Resources.notebookicon.GetHicon());
+            using (Bitmap bitmap = Properties.Resources.notebookicon)
+            {
+                iconHandle = bitmap.GetHicon();
+            }
+            Icon = Icon.FromHandle(iconHandle);
             fileLabel.Text = Path.GetFileName(input);
             // the worker may finish before the window is shown: it needs the handle to invoke onto this thread
             CreateHandle();
@@ -79,6 +93,16 @@ namespace PPTImporter2
                 closed = true;
             }
             base.OnFormClosed(e);
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+            // the handle is a user32 icon on Windows only
+            if (!RecreatingHandle && Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                DestroyIcon(iconHandle);
+            }
         }
     }
 }

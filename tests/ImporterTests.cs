@@ -291,6 +291,7 @@ namespace GALNOLIN.Tests
             var status = Convert(input, "--objects");
 
             Assert.False(File.Exists(Output));
+            Assert.False((bool) status["success"]);
             Assert.Equal(0, (int) status["exceptionAsObjects"]["lastSlide"]);
         }
 
@@ -317,6 +318,7 @@ namespace GALNOLIN.Tests
             var status = Convert(Pptx(), "--as-one-image");
 
             Assert.False(File.Exists(Output));
+            Assert.False((bool) status["success"]);
             Assert.Equal(0, (int) status["exceptionAsImages"]["lastSlide"]);
         }
 

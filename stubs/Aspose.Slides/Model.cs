@@ -196,7 +196,6 @@ namespace Aspose.Slides
     {
         readonly Func<Stream> open;
         byte[] data;
-        Image image;
 
         internal Media(string contentType, Func<Stream> open)
         {
@@ -222,9 +221,10 @@ namespace Aspose.Slides
             }
         }
         public Stream GetStream() => new MemoryStream(BinaryData, false);
-        public Image SystemImage => image ?? (image = Image.FromStream(GetStream()));
-        public int Width => SystemImage.Width;
-        public int Height => SystemImage.Height;
+        /// <summary>A new copy of the image at each read: the caller disposes it.</summary>
+        public Image SystemImage => Image.FromStream(GetStream());
+        public int Width { get { using (var copy = SystemImage) return copy.Width; } }
+        public int Height { get { using (var copy = SystemImage) return copy.Height; } }
     }
 
     public class SlidesPicture : ISlidesPicture { public IPPImage Image { get; set; } }
